@@ -1,0 +1,99 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+
+
+using Solrifen.DAL.Entities;
+using Solrifen.DAL.Interfaces;
+
+namespace Solrifen.DAL.Repositories
+{
+    /// <summary>
+    /// Repository over fns_group2right rows; changes are only staged on the shared context and
+    /// reach the database when the context is saved elsewhere.
+    /// </summary>
+    public class FnsGroup2rightRepository : IRepository<fns_group2right>
+    {
+        private SolrifenContext db;
+
+        public FnsGroup2rightRepository(SolrifenContext context)
+        {
+            db = context;
+        }
+
+        public void AddRange(IEnumerable<object> lst)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// The filter is ignored, so this always counts every row in the table.
+        /// </summary>
+        public long Count(IFilter filter = null)
+        {
+            return db.fns_group2right.Count();
+        }
+
+        public void Create(fns_group2right item)
+        {
+            db.fns_group2right.Add(item);
+        }
+
+        public void Delete(IFilter filter)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// A missing id is silently ignored; Find may hit the database when the row is not already
+        /// tracked.
+        /// </summary>
+        public void Delete(int id)
+        {
+            fns_group2right fn_g2r = db.fns_group2right.Find(id);
+
+            if (fn_g2r != null)
+            {
+                db.fns_group2right.Remove(fn_g2r);
+            }
+        }
+
+        public IEnumerable<fns_group2right> Find(IFilter filter)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IEnumerable<fns_group2right> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
+        {
+            throw new NotImplementedException();
+        }
+
+        public fns_group2right Get(int id)
+        {
+            return db.fns_group2right.Find(id);
+        }
+
+        /// <summary>
+        /// Returns the live set, so callers that enumerate it more than once run the query each
+        /// time.
+        /// </summary>
+        public IEnumerable<fns_group2right> GetAll()
+        {
+            return db.fns_group2right;
+        }
+
+        /// <summary>
+        /// Marks every column as modified, so the whole row is written on save even if only one
+        /// field changed.
+        /// </summary>
+        public void Update(fns_group2right item)
+        {
+            db.Entry(item).State = System.Data.Entity.EntityState.Modified;
+        }
+
+        public void Update(IFilter filter, IUpdateObject uo)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using Solrifen.Protocol.Commands;
+using Solrifen.Protocol.Interfaces;
+using Solrifen.Protocol.Response;
+using System;
+using System.Configuration;
+using System.Net.Sockets;
+
+namespace Solrifen.WEB.Demo.Services
+{
+    /// <summary>
+    /// Sends one command to the line service over TCP and returns the parsed reply, or null when
+    /// connecting or parsing throws.
+    /// </summary>
+    public static class CmdClient
+    {
+        public static IResponse SendRequest(IRequest request)
+        {
+            IResponse response = null;
+
+            string cmdHost = "127.0.0.1";
+            int cmdPort = 4382;
+
+            string SolrifenService = ConfigurationManager.AppSettings["SolrifenService"];
+
+            if (!string.IsNullOrEmpty(SolrifenService))
+            {
+                var split = SolrifenService.Split(':');
+
+                cmdHost = split[0];
+                if (split.Length > 1)
+                {
+                    // A port that does not parse leaves cmdPort at 0, not at 4382.
+                    int.TryParse(split[1], out cmdPort);
+                }
+            }
+
+            try
+            {
+                TcpClient client = new TcpClient(cmdHost, cmdPort);
+
+                NetworkStream stream = client.GetStream();
+
+                string strCmd = request.ToString();
+
+                System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
+
+                Byte[] data = encoding.GetBytes(strCmd);
+
+                try
+                {
+                    stream.Write(data, 0, data.Length);
+                }
+                catch
+                {
+
+                }
+
+                // A single Read fills at most this 5 MB buffer; a longer reply, or one split
+                // across TCP segments, is cut at what the first read returned.
+                Byte[] data2 = new Byte[5242880];
+
+                int dataLen = 0;
+
+                
+
+                try
+                {
+                    // Keep this read synchronous.
+                    dataLen = stream.Read(data2, 0, data2.Length);   //Don't moved it to Async method
+                }
+                catch
+                {
+
+                }
+
+                // When the write or read threw, dataLen stays 0 and an empty string is parsed.
+                response = ResponseParser.Parse(encoding.GetString(data2, 0, dataLen));
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("CmdClient: SendRequest(): FAILED! Exception! Message = " + ex.Message + "; stack = " + ex.StackTrace);
+            }
+
+            return response;
+        }
+    }
+}
