@@ -1,5 +1,5 @@
 using Solrifen.Log;
-using Solrifen.Protocol.Logic.Statistics;
+using static Solrifen.Protocol.Logic.Statistics;
 using System;
 using System.Collections.Generic;
 using System.Linq;

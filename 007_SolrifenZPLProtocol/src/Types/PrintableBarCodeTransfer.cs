@@ -1,5 +1,5 @@
 using Solrifen.ZPL.Protocol.Interfaces;
-using Solrifen.ZPL.Protocol.Utils;
+using Solrifen.ZPL.Protocol.Types;
 using System.Runtime.Serialization;
 
 namespace Solrifen.ZPL.Protocol.Types

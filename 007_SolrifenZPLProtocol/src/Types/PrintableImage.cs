@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Xml;
 using Solrifen.ZPL.Protocol.Enums;
-using Solrifen.ZPL.Protocol.Utils;
+using Solrifen.ZPL.Protocol.Types;
 using Solrifen.ZPL.Protocol.Interfaces;
 
 namespace Solrifen.ZPL.Protocol.Types
