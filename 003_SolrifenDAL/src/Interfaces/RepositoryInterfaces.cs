@@ -9,6 +9,10 @@ namespace Solrifen.DAL.Interfaces
     {
     }
 
+    public interface IFilter
+    {
+    }
+
     /// <summary>
     /// Sorting type
     /// </summary>

@@ -135,5 +135,21 @@ namespace Solrifen.DAL.Repositories
             // values.
             db.Entry(item).State = System.Data.Entity.EntityState.Modified;
         }
+
+        public void AddRange(IEnumerable<object> lst)
+        {
+            db.medicine.AddRange(lst.Cast<medicine>());
+        }
+
+        public void Delete(IFilter filter)
+        {
+            db.medicine.RemoveRange(Find(filter));
+        }
+
+        public void Update(IFilter filter, IUpdateObject uo)
+        {
+            // There is no update object for medicines.
+            throw new NotSupportedException();
+        }
     }
 }

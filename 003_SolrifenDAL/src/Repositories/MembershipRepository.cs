@@ -58,5 +58,35 @@ namespace Solrifen.DAL.Repositories
             // The filter is not applied; this always counts every membership row.
             return db.membership.Count();
         }
+
+        public void AddRange(IEnumerable<object> lst)
+        {
+            db.membership.AddRange(lst.Cast<membership>());
+        }
+
+        public IEnumerable<membership> Find(IFilter filter)
+        {
+            // There is no membership filter; like Count, this takes every row.
+            return db.membership.ToList();
+        }
+
+        public IEnumerable<membership> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
+        {
+            count = db.membership.Count();
+            if (!pageSize.HasValue || pageSize.Value <= 0) pageSize = 10;
+            if (count <= pageSize.Value || !skip.HasValue || skip.Value <= 0) skip = 0;
+            return db.membership.OrderBy(v => v.user_id).Skip(skip.Value).Take(pageSize.Value).ToList();
+        }
+
+        public void Delete(IFilter filter)
+        {
+            // With no membership filter this would remove every account.
+            throw new NotSupportedException();
+        }
+
+        public void Update(IFilter filter, IUpdateObject uo)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -1,4 +1,4 @@
-using Solrifen.DAL.SolrifenEntities;
+using Solrifen.DAL.Entities;
 using Solrifen.DAL.Interfaces;
 using System;
 using System.CodeDom.Compiler;

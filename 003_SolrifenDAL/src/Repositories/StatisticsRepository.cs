@@ -128,5 +128,59 @@ namespace Solrifen.DAL.Repositories
             }
             return lst;
         }
+
+        /// <summary>
+        /// Groups as Find does and returns one page of the groups; count receives their number.
+        /// </summary>
+        public IEnumerable<StatisticsItem> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
+        {
+            var lst = Find(filter) ?? new List<StatisticsItem>();
+            count = lst.Count();
+            if (!pageSize.HasValue || pageSize.Value <= 0) pageSize = 10;
+            if (count <= pageSize.Value || !skip.HasValue || skip.Value <= 0) skip = 0;
+            return lst.Skip(skip.Value).Take(pageSize.Value).ToList();
+        }
+
+        // Statistics items are computed from sn: they have no table, no id and no unfiltered list,
+        // so they cannot be listed whole, read by id or written.
+        public IEnumerable<StatisticsItem> GetAll()
+        {
+            throw new NotSupportedException();
+        }
+
+        public StatisticsItem Get(int id)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void Create(StatisticsItem item)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void AddRange(IEnumerable<object> lst)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void Update(StatisticsItem item)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void Update(IFilter filter, IUpdateObject uo)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void Delete(int id)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void Delete(IFilter filter)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

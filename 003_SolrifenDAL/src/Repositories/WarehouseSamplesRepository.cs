@@ -4,7 +4,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Web;
 using Solrifen.DAL.Entities;
-using Solrifen.DAL.Enums;
 using Solrifen.DAL.Interfaces;
 
 namespace Solrifen.DAL.Repositories
