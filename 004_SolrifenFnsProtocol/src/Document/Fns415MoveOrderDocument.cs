@@ -41,9 +41,9 @@ namespace Solrifen.Fns.Protocol.Document
         /// </summary>
         public override string ToString()
         {
-            XElement request = CreateRequest();
+            XElement request = CreateNoOperationDateRequest();
             request.Add(new XElement("receiver_id", receiver_id));
-            request.Add(new XElement("operation_date", operation_date));
+            AddOperationDate(request);
             request.Add(new XElement("doc_num", doc_num));
             request.Add(new XElement("doc_date", doc_date.ToString("dd.MM.yyyy")));
             request.Add(new XElement("turnover_type", turnover_type));

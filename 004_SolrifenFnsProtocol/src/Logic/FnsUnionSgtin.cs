@@ -17,7 +17,7 @@ namespace Solrifen.Fns.Protocol.Logic
             // A missing cost or VAT is written as 0.
             return new XElement("union",
                 new XElement("sgtin",sgtin),
-                new XElement("const", cost ?? 0M),
+                new XElement("cost", cost ?? 0M),
                 new XElement("vat_value", vat_value ?? 0M)
                 );
         }

@@ -85,9 +85,9 @@ namespace Solrifen.ZPL.Protocol.ZPL
 
         public static string DownloadUnboundedTrueTypeFont(FileLocation location, string filename, string extension, int size = 0, string data = "")
         {
-            // Names outside 1..8 characters yield an empty command; DownloadFont then fails at the
-            // existence check.
-            if (filename.Length > 0 && filename.Length <= 8)
+            // Names outside 1..11 characters (the longest FontToPrinterFont gives) yield an empty
+            // command; DownloadFont then fails at the existence check.
+            if (filename.Length > 0 && filename.Length <= 11)
                 return $"~DU{location}:{filename}.{extension},{size},{data}";
             return string.Empty;
         }
