@@ -35,9 +35,8 @@ namespace EntityFramework.Batch
                 .EntitySetMappings.Single(m => m.EntitySet.Name == entitySet.Name).EntityTypeMappings.Single().Fragments.Single();
             var columns = fragment.PropertyMappings.OfType<ScalarPropertyMapping>().ToDictionary(p => p.Property.Name, p => p.Column.Name);
             var table = "`" + (fragment.StoreEntitySet.Table ?? fragment.StoreEntitySet.Name) + "`";
-            // the inner SELECT names its columns after the properties
-            var join = string.Join(" AND ", fragment.StoreEntitySet.ElementType.KeyMembers
-                .Select(k => $"j0.`{k.Name}` = j1.`{columns.First(c => c.Value == k.Name).Key}`"));
+            // the inner SELECT names its columns after the table's
+            var join = string.Join(" AND ", fragment.StoreEntitySet.ElementType.KeyMembers.Select(k => $"j0.`{k.Name}` = j1.`{k.Name}`"));
             var select = query.ToTraceString();
 
             var entityConnection = (EntityConnection)objectContext.Connection;
