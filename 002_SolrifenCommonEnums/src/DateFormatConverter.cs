@@ -133,5 +133,20 @@ namespace Solrifen.Common.Enums
             // rejected.
             return DateTime.ParseExact(date, FormatToString(format), CultureInfo.InvariantCulture);
         }
+
+        /// <summary>
+        /// The text may be in any of the DateFormat layouts; the first that fits is taken.
+        /// </summary>
+        public static DateTime StringToDateTime(string date)
+        {
+            foreach (DateFormat format in Enum.GetValues(typeof(DateFormat)))
+            {
+                if (DateTime.TryParseExact(date, FormatToString(format), CultureInfo.InvariantCulture, DateTimeStyles.None, out var result))
+                {
+                    return result;
+                }
+            }
+            return DateTime.Parse(date, CultureInfo.InvariantCulture);
+        }
     }
 }
