@@ -1,5 +1,3 @@
-using Solrifen.Common.Resources;
-
 namespace Solrifen.BLL.Logic
 {
     /// <summary>

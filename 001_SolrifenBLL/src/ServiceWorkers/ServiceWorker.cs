@@ -187,10 +187,10 @@ namespace Solrifen.BLL.ServiceWorkers
 											 string counterpartyName = null, string counterpartyId = null, string counterpartyAddress = null, string counterpartyInn = null, string counterpartyKpp = null)
 		{
 			var settings = SettingsService.Get();
-			var expiryDateFormat = settings.expiry_date_format.FormatToString();
+			var expiryDateFormat = DateFormatConverter.FormatToString(settings.expiry_date_format);
 			// Whether a counterparty name is present decides the order type. The other
 			// counterparty fields do not affect it.
-			var customer = counterpartyName == null ? OrderType.Standard : OrderType.Custom;
+			var customer = counterpartyName == null ? Logic.OrderType.eType.Internal : Logic.OrderType.eType.External;
 			var prodDto = new ProductionDTO
 			{
 				product_gtin = gtin,

@@ -76,6 +76,12 @@ namespace Solrifen.BLL.Services
             else Util.log.Warn("Record id is not specified");
         }
 
+        public void Delete(IFilterDTO filter)
+        {
+            Database.Batches.Delete(mapper.Map<BatchFilterDTO, BatchFilter>(filter as BatchFilterDTO));
+            Database.Save();
+        }
+
         public void Dispose()
         {
             Database.Dispose();

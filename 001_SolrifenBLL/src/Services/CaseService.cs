@@ -89,6 +89,12 @@ namespace Solrifen.BLL.Services
             return caseId;
         }
 
+        void ISeriesService.Create(AbstractDTO dto) => Create(dto);
+
+        public IEnumerable<AbstractDTO> GetByBatch(int batch_id) => Find(new CaseFilterDTO { batch_id = batch_id });
+
+        public IEnumerable<AbstractDTO> GetByStatus(byte status) => Find(new CaseFilterDTO { status = status });
+
         public void Delete(int? id)
         {
             if (id.HasValue)

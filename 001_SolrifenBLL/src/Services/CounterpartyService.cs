@@ -23,7 +23,7 @@ namespace Solrifen.BLL.Services
             Database = uow;
 
             var config = new MapperConfiguration(cfg => {
-                cfg.CounterpartyCreateMap();
+                AutoMappingHelper.CounterpartyCreateMap(cfg);
             });
 
             config.AssertConfigurationIsValid();

@@ -11,7 +11,6 @@ using System.Data;
 using Solrifen.Extensions;
 using System.Linq;
 using System.Linq.Expressions;
-using Solrifen.Common.Constants;
 using NLog;
 
 namespace Solrifen.BLL.Services
@@ -99,6 +98,12 @@ namespace Solrifen.BLL.Services
             {
                 Util.log.Warn("id is NULL");
             }
+        }
+
+        public void Delete(IFilterDTO filter)
+        {
+            Database.FnsGroup.Delete(mapper.Map<FnsGroupFilterDTO, FnsGroupFilter>(filter as FnsGroupFilterDTO));
+            Database.Save();
         }
 
         public void Dispose()

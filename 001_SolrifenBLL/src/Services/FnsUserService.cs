@@ -88,6 +88,12 @@ namespace Solrifen.BLL.Services
             }
         }
 
+        public void Delete(IFilterDTO filter)
+        {
+            Database.FnsUser.Delete(mapper.Map<FnsUserFilterDTO, FnsUserFilter>(filter as FnsUserFilterDTO));
+            Database.Save();
+        }
+
         public void Dispose()
         {
             Database.Dispose();

@@ -74,6 +74,12 @@ namespace Solrifen.BLL.Services
             }
         }
 
+        public void Delete(IFilterDTO filter)
+        {
+            Database.Labels.Delete(mapper.Map<LabelFilterDTO, LabelFilter>(filter as LabelFilterDTO));
+            Database.Save();
+        }
+
         public void Dispose()
         {
             Database.Dispose();

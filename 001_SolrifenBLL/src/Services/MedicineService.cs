@@ -73,6 +73,12 @@ namespace Solrifen.BLL.Services
             }
         }
 
+        public void Delete(IFilterDTO filter)
+        {
+            Database.Medicines.Delete(mapper.Map<MedicineFilterDTO, MedicineFilter>(filter as MedicineFilterDTO));
+            Database.Save();
+        }
+
         public void Dispose()
         {
             Database.Dispose();

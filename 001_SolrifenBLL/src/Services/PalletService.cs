@@ -9,6 +9,7 @@ using Solrifen.DAL.Entities;
 using Solrifen.DAL.Interfaces;
 using Solrifen.DAL.Repositories;
 using Solrifen.Log;
+using Solrifen.Extensions;
 
 namespace Solrifen.BLL.Services
 {
@@ -52,7 +53,7 @@ namespace Solrifen.BLL.Services
                     .Ignore(record => record.warehouse_return)
                     .Ignore(dest => dest.production);
                 cfg.CreateMap<PalletFilterDTO, PalletFilter>();
-                cfg.CreateMap<PalletDTO, Entities.UpdateObjects.PalletUpdateObject>();
+                cfg.CreateMap<PalletDTO, DAL.Entities.UpdateObjects.PalletUpdateObject>();
             });
 
             // Throws at construction if any destination member is neither mapped nor ignored, so
@@ -83,6 +84,12 @@ namespace Solrifen.BLL.Services
             }
             return id;
         }
+
+        void ISeriesService.Create(AbstractDTO dto) => Create(dto);
+
+        public IEnumerable<AbstractDTO> GetByBatch(int batch_id) => Find(new PalletFilterDTO { batch_id = batch_id });
+
+        public IEnumerable<AbstractDTO> GetByStatus(byte status) => Find(new PalletFilterDTO { status = status });
 
         public void Delete(int? id)
         {
@@ -187,7 +194,7 @@ namespace Solrifen.BLL.Services
             var item = dto as PalletDTO;
             // Applies the update object to every record matching the filter; no Save is called
             // here.
-            Database.Pallets.Update(mapper.Map<PalletFilterDTO, PalletFilter>(filter), mapper.Map<PalletDTO, Entities.UpdateObjects.PalletUpdateObject>(item));
+            Database.Pallets.Update(mapper.Map<PalletFilterDTO, PalletFilter>(filter), mapper.Map<PalletDTO, DAL.Entities.UpdateObjects.PalletUpdateObject>(item));
         }
 
         public void Update(IEnumerable<AbstractDTO> lst)

@@ -57,6 +57,11 @@ namespace Solrifen.BLL.Services {
                 Util.log.Warn("id is NULL");
         }
 
+        public void Delete(IFilterDTO filter) {
+            Database.Printers.Delete(mapper.Map<PrinterFilterDTO, PrinterFilter>(filter as PrinterFilterDTO));
+            Database.Save();
+        }
+
         public void Dispose() {
             Database.Dispose();
         }

@@ -124,6 +124,8 @@ namespace Solrifen.BLL.Services
             return null;
         }
 
+        public IEnumerable<AbstractDTO> GetByStatus(byte status) => Find(new SnFilterDTO { status = status });
+
         /// <summary>
         /// Loads the tracked entity and maps onto it, so only mapped scalar fields change and the
         /// ignored relations stay.

@@ -56,5 +56,46 @@ namespace Solrifen.BLL.Services
             // The list is materialized before mapping so the query runs once.
             return mapper.Map<IEnumerable<StatisticsItem>, List<StatisticsItemDTO>>(records.ToList());
         }
+
+        public IEnumerable<AbstractDTO> Find(IFilterDTO filter, out long count, int? skip = null, int? pageSize = null)
+        {
+            IFilter sqlFilter = mapper.Map<StatisticsFilterDTO, StatisticsFilter>(filter as StatisticsFilterDTO);
+            return mapper.Map<IEnumerable<StatisticsItem>, List<StatisticsItemDTO>>(Database.Statistics.Find(sqlFilter, out count, skip, pageSize).ToList());
+        }
+
+        public IEnumerable<AbstractDTO> GetAll() =>
+            mapper.Map<IEnumerable<StatisticsItem>, List<StatisticsItemDTO>>(Database.Statistics.GetAll().ToList());
+
+        /// <summary>
+        /// Statistics rows carry no id of their own, so null is returned.
+        /// </summary>
+        public int? Create(AbstractDTO aDto)
+        {
+            Database.Statistics.Create(mapper.Map<StatisticsItemDTO, StatisticsItem>(aDto as StatisticsItemDTO));
+            Database.Save();
+            return null;
+        }
+
+        public AbstractDTO Get(int? id) =>
+            id == null ? null : mapper.Map<StatisticsItem, StatisticsItemDTO>(Database.Statistics.Get(id.Value));
+
+        public void Update(AbstractDTO aDto)
+        {
+            Database.Statistics.Update(mapper.Map<StatisticsItemDTO, StatisticsItem>(aDto as StatisticsItemDTO));
+            Database.Save();
+        }
+
+        public void Delete(int? id)
+        {
+            if (id == null) return;
+            Database.Statistics.Delete(id.Value);
+            Database.Save();
+        }
+
+        public void Delete(IFilterDTO filter)
+        {
+            Database.Statistics.Delete(mapper.Map<StatisticsFilterDTO, StatisticsFilter>(filter as StatisticsFilterDTO));
+            Database.Save();
+        }
     }
 }

@@ -9,7 +9,6 @@ namespace Solrifen.BLL.Services
     using Common.Enums;
     using DAL.Entities;
     using Log;
-    using Exceptions;
     using Interfaces;
     using DAL.Interfaces;
     using DAL.Repositories;

@@ -40,8 +40,8 @@ namespace Solrifen.BLL.Services
 
                 // Warehouse and batch maps come from shared configuration extensions so nested
                 // objects reached from a sample can be mapped inside this configuration.
-                cfg.WarehouseCreateMap();
-                cfg.BatchCreateMap();
+                AutoMappingHelper.WarehouseCreateMap(cfg);
+                AutoMappingHelper.BatchCreateMap(cfg);
 
                 cfg.CreateMap<user, UserDTO>()
                 .ForMember(d => d.role_name, opt => opt.MapFrom(src => src.role.role_name))
