@@ -89,7 +89,10 @@ namespace Solrifen.BLL.Logic
         {
             ControlQuality = 0, 
             ControlRequirements = 1, 
-            Other = 2
+            Other = 2,
+            Normal = 3,
+            Decommissioning = 4,
+            SelfWriting = 5
         }
 
         public static string Description(int type)
@@ -170,6 +173,7 @@ namespace Solrifen.BLL.Logic
         {
             New,
             Done,
+            Cancelled,
         }
 
         public static string Description(int status)

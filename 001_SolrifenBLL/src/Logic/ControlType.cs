@@ -9,7 +9,9 @@ namespace Solrifen.BLL.Logic
         {
             Quality = 1,
             Archive = 2,
-            Requirements = 3
+            Requirements = 3,
+            Bank = 4,
+            Unit = 5
         }
 
         /// <summary>

@@ -12,6 +12,8 @@ namespace Solrifen.BLL.Logic
         {
             ConformityCertificate = 1,
             ConformityDeclaration = 2,
+            Registration = 3,
+            Shipment = 4,
         }
 
         /// <summary>

@@ -8,7 +8,8 @@ namespace Solrifen.BLL.Logic {
             Idle = 0,
             Busy = 1,
             Inactive = 2,
-            Disabled = 3
+            Disabled = 3,
+            Error = 4
         }
         public static string Description(eStatus s) {
             // Values outside the enum, e.g. (eStatus)9, keep "Не известно".

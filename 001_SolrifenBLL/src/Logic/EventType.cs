@@ -9,7 +9,13 @@ namespace Solrifen.BLL.Logic
         {
             Info = 0,
             Warning = 1,
-            Error = 2
+            Error = 2,
+            Terminal = 3
+        }
+
+        public static string Description(eType type)
+        {
+            return Description((int)type);
         }
 
         public static string Description(int type)

@@ -5,7 +5,7 @@ namespace Solrifen.BLL.Logic
         /// <summary>
         /// Stored as integers; Error is also the result of Parse for any unrecognised value.
         /// </summary>
-        public enum eStatus { New = 0, Saved = 1, Sending = 2, Sent = 3, Processed = 4, Accepted = 5, Partial = 6, Rejected = 7, Error = 8 }
+        public enum eStatus { New = 0, Saved = 1, Sending = 2, Sent = 3, Processed = 4, Accepted = 5, Partial = 6, Rejected = 7, Error = 8, FREE = 9, IN_USE = 10, CLOSED = 11, CANCELLED = 12 }
 
         public static eStatus Parse(string value)
         {

@@ -24,6 +24,7 @@ namespace Solrifen.BLL.Logic {
             MoveDestruction = 10, //на уничтожении
             Return = 11, //возврат получателем
             Destruction = 12, //Фактическое уничтожение
+            Ok = 13,
         }
 
         /// <summary>
@@ -153,6 +154,9 @@ namespace Solrifen.BLL.Logic {
         /// </summary>
         /// <param name="val">Код статуса.</param>
         /// <returns></returns>
+        public static string TableColor(int val) {
+            return TableColor((byte)val);
+        }
         public static string TableColor(byte val) {
             // This uses the same grouping as Color with a "table-" prefix. Keep both switches in
             // step when adding a status. For example, Shipped gives "table-package-status-shipped"

@@ -7,7 +7,8 @@ namespace Solrifen.BLL.Logic
         /// go after 12.
         /// </summary>
         public enum eStatus { New = 0, Enqueued = 1, Generation = 2, InProgress = 3, Done = 4, Failed = 5, Finished = 6, Interrupted = 7,
-                                Preparation = 8, Loading = 9, Aggregation = 10, Starting = 11, ConnectionLost = 12 }
+                                Preparation = 8, Loading = 9, Aggregation = 10, Starting = 11, ConnectionLost = 12,
+                                Restarting = 13, TerminalReady = 14, Updated = 15, NotValidate = 16, Defective = 17, Depreciated = 18, Manufactured = 19 }
 
         public static string Description(int val)
         {
@@ -58,6 +59,10 @@ namespace Solrifen.BLL.Logic
                     break;
             }
             return r;
+        }
+        public static string Description(eStatus val)
+        {
+            return Description((int)val);
         }
         public static string Color(int val)
         {

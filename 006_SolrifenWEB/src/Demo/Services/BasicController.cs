@@ -14,7 +14,6 @@ using Solrifen.BLL.Services;
 using Solrifen.Common;
 using Solrifen.Common.Enums;
 using Solrifen.DAL.Repositories;
-using Solrifen.BLL.MapperProfiles;
 using Solrifen.Protocol.Logic;
 using Solrifen.Protocol.Response;
 using Jalrirel.Common.Network;
@@ -77,7 +76,7 @@ namespace Solrifen.WEB.Demo.Services
             Email = string.Empty,
             first_name = "Иван",
             last_name = "Петров",
-            role_id = (int?) RoleItem.Roles.Session,
+            role_id = (int) RoleItem.Roles.Session,
             role_name = "Оператор"
         };
 
@@ -414,7 +413,7 @@ namespace Solrifen.WEB.Demo.Services
             if (production != null)
             {
                 if (production.status == (int)ProductionStatus.eStatus.New 
-                    || production.status == (int) ProductionStatus.eStatus.Error)
+                    || production.status == (int) ProductionStatus.eStatus.Failed)
                 {
                     new Thread(() =>
                     {
@@ -444,7 +443,7 @@ namespace Solrifen.WEB.Demo.Services
 
                         DateTime now = DateTime.Now;
 
-                        UpdateProductionStatus(production, ProductionStatus.eStatus.GenerateSerials);
+                        UpdateProductionStatus(production, ProductionStatus.eStatus.Generation);
 
                         // The batch serial comes from the order's own settings, not from
                         // settingsDto.
@@ -532,7 +531,7 @@ namespace Solrifen.WEB.Demo.Services
                         }
 
                         // Для теста спускаем Сбор коробов
-                        UpdateProductionStatus(production, ProductionStatus.eStatus.Packing);
+                        UpdateProductionStatus(production, ProductionStatus.eStatus.Aggregation);
 
                         Thread.Sleep(500);
 
@@ -541,7 +540,7 @@ namespace Solrifen.WEB.Demo.Services
                         Thread.Sleep(500);
 
                         //Ставим статус - запущен
-                        UpdateProductionStatus(production, ProductionStatus.eStatus.Running);
+                        UpdateProductionStatus(production, ProductionStatus.eStatus.InProgress);
                         UpdateBatchStatus(batchDto, BatchStatus.eStatus.InProgress);
 
                         LoadedOrderName = production.order_name;
@@ -571,15 +570,15 @@ namespace Solrifen.WEB.Demo.Services
                                     // loose items, and snInWrapper stays 0.
                                     switch (l.Level)
                                     {
-                                        case (int) AggregationLevels.eLevels.WRAPPER:
+                                        case (int) AggregationLevels.eLevels.Wrapper:
                                             snInWrapper = l.ChildCount;
                                             break;
 
-                                        case (int) AggregationLevels.eLevels.CASE:
+                                        case (int) AggregationLevels.eLevels.Case:
                                             wrappersInCase = l.ChildCount;
                                             break;
 
-                                        case (int) AggregationLevels.eLevels.PALLET:
+                                        case (int) AggregationLevels.eLevels.Pallet:
                                             casesInPallet = l.ChildCount;
                                             break;
                                     }
@@ -670,7 +669,7 @@ namespace Solrifen.WEB.Demo.Services
                                             for (int i = 0; i < snInWrapper; i++)
                                             {
                                                 snsPacked[i].parent_id = wrapper.id;
-                                                snsPacked[i].parent_type = (byte)PackageType.eType.WRAPPER;
+                                                snsPacked[i].parent_type = (byte)PackageType.eType.Wrapper;
                                                 snsPacked[i].status = (byte)SnStatus.eStatus.Packed;
                                                 production.sn_packed = production.sn_packed + 1;
                                             }
@@ -734,7 +733,7 @@ namespace Solrifen.WEB.Demo.Services
                                                     for (int i = 0; i < wrappersInCase; i++)
                                                     {
                                                         snsPacked[i].parent_id = box.id;
-                                                        snsPacked[i].parent_type = (byte)PackageType.eType.CASE;
+                                                        snsPacked[i].parent_type = (byte)PackageType.eType.Case;
                                                         snsPacked[i].status = (byte)SnStatus.eStatus.Packed;
                                                         production.sn_packed = production.sn_packed + 1;
                                                     }
@@ -805,13 +804,13 @@ namespace Solrifen.WEB.Demo.Services
                             RemoveAllCasesWith(batchDto.batch_id, PackageStatus.eStatus.Ok);
                             RemoveAllPalletsWith(batchDto.batch_id, PackageStatus.eStatus.Ok);
 
-                            batchDto.batch_status = (byte)BatchStatus.eStatus.Complited;
+                            batchDto.batch_status = (byte)BatchStatus.eStatus.Done;
                             batchDto.product_name = production.product_name;
                             batchDto.sn_amount = production.sn_amount;
 
                             // The status is set directly, without UpdateProductionStatus, so
                             // previous_status keeps the value from the Running step.
-                            production.status = (int) ProductionStatus.eStatus.Complete;
+                            production.status = (int) ProductionStatus.eStatus.Done;
 
                             // Clearing the name and setting Idle ends the progress loop below, and
                             // lets a waiting order take the line.
@@ -2473,7 +2472,7 @@ namespace Solrifen.WEB.Demo.Services
         private static bool GenerateSns(DateTime now, ProductionDTO productionDto, BatchDTO batchDto,
             HashSet<string> snsSerials, long amount)
         {
-            UpdateProductionStatus(productionDto, ProductionStatus.eStatus.GenerateSerials);
+            UpdateProductionStatus(productionDto, ProductionStatus.eStatus.Generation);
 
             var list = new List<SnDTO>();
 
@@ -2567,15 +2566,15 @@ namespace Solrifen.WEB.Demo.Services
                 // the wrapper, case and pallet levels produce package serials.
                 switch ((AggregationLevels.eLevels) level.Level)
                 {
-                    case AggregationLevels.eLevels.WRAPPER:
+                    case AggregationLevels.eLevels.Wrapper:
                         GenerateSerialsForWrappers(level, productionDto, batchDto);
                         break;
 
-                    case AggregationLevels.eLevels.CASE:
+                    case AggregationLevels.eLevels.Case:
                         GenerateSerialsForCases(level, productionDto, batchDto);
                         break;
 
-                    case AggregationLevels.eLevels.PALLET:
+                    case AggregationLevels.eLevels.Pallet:
                         GenerateSerialsForPallets(level, productionDto, batchDto);
                         break;
                 }
@@ -2604,7 +2603,7 @@ namespace Solrifen.WEB.Demo.Services
 
         private static void GenerateSerialsForWrappers(AggregationLevel level, ProductionDTO productionDto, BatchDTO batchDto)
         {
-            if (level.Level != (int)AggregationLevels.eLevels.WRAPPER)
+            if (level.Level != (int)AggregationLevels.eLevels.Wrapper)
             {
                 throw new Exception("Wrong aggregation level for WRAPPER");
             }
@@ -2690,7 +2689,7 @@ namespace Solrifen.WEB.Demo.Services
 
         private static void GenerateSerialsForCases(AggregationLevel level, ProductionDTO productionDto, BatchDTO batchDto)
         {
-            if (level.Level != (int) AggregationLevels.eLevels.CASE)
+            if (level.Level != (int) AggregationLevels.eLevels.Case)
             {
                 throw new Exception("Wrong aggregation level for CASE");
             }
@@ -2706,12 +2705,12 @@ namespace Solrifen.WEB.Demo.Services
             if (wrapperList != null && wrapperList.Count > 0)
             {
                 childCount = wrapperList.Count;
-                childPackageType = PackageType.eType.WRAPPER;
+                childPackageType = PackageType.eType.Wrapper;
             }
             else
             {
                 childCount = productionDto.sn_amount;
-                childPackageType = PackageType.eType.SN;
+                childPackageType = PackageType.eType.Packet;
             }
 
             // For example, 6 wrappers at 2 per case gives 3 cases. 95 loose items at 2 per case
@@ -2779,7 +2778,7 @@ namespace Solrifen.WEB.Demo.Services
 
         private static void GenerateSerialsForPallets(AggregationLevel level, ProductionDTO productionDto, BatchDTO batchDto)
         {
-            if (level.Level != (int) AggregationLevels.eLevels.PALLET)
+            if (level.Level != (int) AggregationLevels.eLevels.Pallet)
             {
                 throw new Exception("Wrong aggregation level for PALLET");
             }
@@ -2835,7 +2834,7 @@ namespace Solrifen.WEB.Demo.Services
                 var pallet = new PalletDTO
                 {
                     create_date = productionDto.create_date,
-                    child_type = (byte) AggregationLevels.eLevels.CASE,
+                    child_type = (byte) AggregationLevels.eLevels.Case,
                     serial = serial,
                     status = (byte) PalletStatus.eStatus.New,
                     batch_id = batchDto.batch_id,
@@ -3029,12 +3028,12 @@ namespace Solrifen.WEB.Demo.Services
                 new SelectListItem { Text = "<Любой>" },
                 new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.New), Value = ((int)ProductionStatus.eStatus.New).ToString() },
                 new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Updated), Value = ((int)ProductionStatus.eStatus.Updated).ToString() },
-                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Paused), Value = ((int)ProductionStatus.eStatus.Paused).ToString() },
+                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Interrupted), Value = ((int)ProductionStatus.eStatus.Interrupted).ToString() },
                 new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Starting), Value = ((int)ProductionStatus.eStatus.Starting).ToString() },
-                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Complete), Value = ((int)ProductionStatus.eStatus.Complete).ToString() },
-                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.GenerateSerials), Value = ((int)ProductionStatus.eStatus.GenerateSerials).ToString() },
-                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Running), Value = ((int)ProductionStatus.eStatus.Running).ToString() },
-                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Error), Value = ((int)ProductionStatus.eStatus.Error).ToString() },
+                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Done), Value = ((int)ProductionStatus.eStatus.Done).ToString() },
+                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Generation), Value = ((int)ProductionStatus.eStatus.Generation).ToString() },
+                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.InProgress), Value = ((int)ProductionStatus.eStatus.InProgress).ToString() },
+                new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Failed), Value = ((int)ProductionStatus.eStatus.Failed).ToString() },
                 new SelectListItem { Text = ProductionStatus.Description(ProductionStatus.eStatus.Restarting), Value = ((int)ProductionStatus.eStatus.Restarting).ToString() }
             };
             ViewBag.statusList = items;
@@ -3096,9 +3095,9 @@ namespace Solrifen.WEB.Demo.Services
             var items = new List<SelectListItem>
             {
                 new SelectListItem{ Text = "<Любой>"},
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.SN), Value = ((int)PackageType.eType.SN).ToString() },
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.WRAPPER), Value = ((int)PackageType.eType.WRAPPER).ToString() },
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.CASE), Value = ((int)PackageType.eType.CASE).ToString() }
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Packet), Value = ((int)PackageType.eType.Packet).ToString() },
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Wrapper), Value = ((int)PackageType.eType.Wrapper).ToString() },
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Case), Value = ((int)PackageType.eType.Case).ToString() }
             };
             ViewBag.repackSrcTypeForFilter = items;
         }
@@ -3109,9 +3108,9 @@ namespace Solrifen.WEB.Demo.Services
         {
             var items = new List<SelectListItem>
             {
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.SN), Value = ((int)PackageType.eType.SN).ToString() },
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.WRAPPER), Value = ((int)PackageType.eType.WRAPPER).ToString() },
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.CASE), Value = ((int)PackageType.eType.CASE).ToString() }
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Packet), Value = ((int)PackageType.eType.Packet).ToString() },
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Wrapper), Value = ((int)PackageType.eType.Wrapper).ToString() },
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Case), Value = ((int)PackageType.eType.Case).ToString() }
             };
             ViewBag.repackSrcType = items;
         }
@@ -3122,9 +3121,9 @@ namespace Solrifen.WEB.Demo.Services
         {
             var items = new List<SelectListItem>
             {
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.WRAPPER), Value = ((int)PackageType.eType.WRAPPER).ToString() },
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.CASE), Value = ((int)PackageType.eType.CASE).ToString() },
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.PALLET), Value = ((int)PackageType.eType.PALLET).ToString() }
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Wrapper), Value = ((int)PackageType.eType.Wrapper).ToString() },
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Case), Value = ((int)PackageType.eType.Case).ToString() },
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Pallet), Value = ((int)PackageType.eType.Pallet).ToString() }
             };
             ViewBag.repackDstType = items;
         }
@@ -3136,9 +3135,9 @@ namespace Solrifen.WEB.Demo.Services
             var items = new List<SelectListItem>
             {
                 new SelectListItem{ Text = "<Любой>"},
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.WRAPPER), Value = ((int)PackageType.eType.WRAPPER).ToString() },
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.CASE), Value = ((int)PackageType.eType.CASE).ToString() },
-                new SelectListItem { Text = PackageType.Description(PackageType.eType.PALLET), Value = ((int)PackageType.eType.PALLET).ToString() }
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Wrapper), Value = ((int)PackageType.eType.Wrapper).ToString() },
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Case), Value = ((int)PackageType.eType.Case).ToString() },
+                new SelectListItem { Text = PackageType.Description(PackageType.eType.Pallet), Value = ((int)PackageType.eType.Pallet).ToString() }
             };
             ViewBag.repackDstTypeForFilter = items;
         }
@@ -3149,8 +3148,8 @@ namespace Solrifen.WEB.Demo.Services
         {
             var items = new List<SelectListItem>
             {
-                new SelectListItem { Text = ControlStatus.Description(ControlStatus.eStatus.Await), Value = ((int)ControlStatus.eStatus.Await).ToString() },
-                new SelectListItem { Text = ControlStatus.Description(ControlStatus.eStatus.Complete), Value = ((int)ControlStatus.eStatus.Complete).ToString() }
+                new SelectListItem { Text = ControlStatus.Description(ControlStatus.eStatus.New), Value = ((int)ControlStatus.eStatus.New).ToString() },
+                new SelectListItem { Text = ControlStatus.Description(ControlStatus.eStatus.Done), Value = ((int)ControlStatus.eStatus.Done).ToString() }
             };
             ViewBag.controlStatusList = items;
         }
@@ -3162,8 +3161,8 @@ namespace Solrifen.WEB.Demo.Services
             var items = new List<SelectListItem>
             {
                 new SelectListItem{ Text = "<Любой>"},
-                new SelectListItem { Text = ControlStatus.Description(ControlStatus.eStatus.Await), Value = ((int)ControlStatus.eStatus.Await).ToString() },
-                new SelectListItem { Text = ControlStatus.Description(ControlStatus.eStatus.Complete), Value = ((int)ControlStatus.eStatus.Complete).ToString() }
+                new SelectListItem { Text = ControlStatus.Description(ControlStatus.eStatus.New), Value = ((int)ControlStatus.eStatus.New).ToString() },
+                new SelectListItem { Text = ControlStatus.Description(ControlStatus.eStatus.Done), Value = ((int)ControlStatus.eStatus.Done).ToString() }
             };
             ViewBag.controlStatusListForFilter = items;
         }

@@ -1,4 +1,3 @@
-using Solrifen.Protocol.Commands;
 using Solrifen.Protocol.Interfaces;
 using Solrifen.Protocol.Response;
 using System;

@@ -1,7 +1,6 @@
 using AutoMapper;
 using BarcodeLib;
 using Solrifen.BLL.DTO;
-using Solrifen.BLL.DTO.UdsService;
 using Solrifen.BLL.Interfaces;
 using Solrifen.BLL.Logic;
 using Solrifen.BLL.Services;
@@ -84,8 +83,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 cfg.CreateMap<SnDTO, ChildViewModel>().
                     ForMember(d => d.id, opt => { opt.MapFrom(src => src.id); }).
                     ForMember(d => d.serial, opt => { opt.MapFrom(src => src.serial); }).
-                    ForMember(d => d.type, opt => { opt.MapFrom(src => (int)PackageType.eType.packet); }).
-                    ForMember(d => d.type_text, opt => { opt.MapFrom(src => PackageType.Description(PackageType.eType.packet)); }).
+                    ForMember(d => d.type, opt => { opt.MapFrom(src => (int)PackageType.eType.Packet); }).
+                    ForMember(d => d.type_text, opt => { opt.MapFrom(src => PackageType.Description(PackageType.eType.Packet)); }).
                     ForMember(d => d.status, opt => { opt.MapFrom(src => src.status); }).
                     ForMember(d => d.status_text, opt => { opt.MapFrom(src => PackageStatus.Description(((int)src.status))); }).
                     ForMember(d => d.status_color, opt => { opt.MapFrom(src => PackageStatus.TableColor(((int)src.status))); }).
@@ -96,8 +95,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 cfg.CreateMap<WrapperDTO, ChildViewModel>().
                     ForMember(d => d.id, opt => { opt.MapFrom(src => src.id); }).
                     ForMember(d => d.serial, opt => { opt.MapFrom(src => src.serial); }).
-                    ForMember(d => d.type, opt => { opt.MapFrom(src => (int)PackageType.eType.wrapper); }).
-                    ForMember(d => d.type_text, opt => { opt.MapFrom(src => PackageType.Description(PackageType.eType.wrapper)); }).
+                    ForMember(d => d.type, opt => { opt.MapFrom(src => (int)PackageType.eType.Wrapper); }).
+                    ForMember(d => d.type_text, opt => { opt.MapFrom(src => PackageType.Description(PackageType.eType.Wrapper)); }).
                     ForMember(d => d.status, opt => { opt.MapFrom(src => src.status); }).
                     ForMember(d => d.status_text, opt => { opt.MapFrom(src => PackageStatus.Description(((int)src.status))); }).
                     ForMember(d => d.status_color, opt => { opt.MapFrom(src => PackageStatus.TableColor(((int)src.status))); }).
@@ -194,7 +193,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             {
                 model.linkedTables.Add(new LinkedTableViewModel()
                 {
-                    table = PackageType.Description(PackageType.eType.pallet),
+                    table = PackageType.Description(PackageType.eType.Pallet),
                     info = pallet.serial,
                     url = Url.Action("View", "Pallet", new { id = pallet.id })
                 });
@@ -219,7 +218,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                     CreatePackageResponse response = (CreatePackageResponse)CmdClient.SendRequest(new CreatePackageRequest()
                     {
                         BatchId = batch.batch_id,
-                        PackageType = (int)PackageType.eType.box,
+                        PackageType = (int)PackageType.eType.Case,
                     });
                     if (response != null)
                     {
@@ -273,7 +272,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             // in any other state is refused with its status text.
             List<int> goodStatuses = new List<int>()
             {
-                (int)PackageStatus.eStatus.productionControlled,
+                (int)PackageStatus.eStatus.Printed,
             };
             SnDTO sn = GetSnBySerial(serial);
             if (sn != null)
@@ -286,7 +285,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         {
                             Result = true,
                             Item = mapper.Map<ChildViewModel>(sn),
-                            Description = String.Format("{0} № {1} добавлена", PackageType.Description(PackageType.eType.packet), serial),
+                            Description = String.Format("{0} № {1} добавлена", PackageType.Description(PackageType.eType.Packet), serial),
                         }, JsonRequestBehavior.AllowGet);
                     }
                     else
@@ -295,7 +294,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         {
                             Result = false,
                             Description = String.Format("{0} № {1} из другой серии",
-                                PackageType.Description(PackageType.eType.packet), serial),
+                                PackageType.Description(PackageType.eType.Packet), serial),
                         }, JsonRequestBehavior.AllowGet);
                     }
                 }
@@ -305,7 +304,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                     {
                         Result = false,
                         Description = String.Format("{0} № {1} имеет неподходящий статус '{2}'",
-                            PackageType.Description(PackageType.eType.packet), serial, PackageStatus.Description((int)sn.status)),
+                            PackageType.Description(PackageType.eType.Packet), serial, PackageStatus.Description((int)sn.status)),
                     }, JsonRequestBehavior.AllowGet);
                 }
             }
@@ -315,7 +314,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 {
                     Result = false,
                     Description = String.Format("{0} № {1} не найдена",
-                        PackageType.Description(PackageType.eType.packet), serial),
+                        PackageType.Description(PackageType.eType.Packet), serial),
                 }, JsonRequestBehavior.AllowGet);
             }
             return result;
@@ -330,7 +329,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             ActionResult result = null;
             List<int> goodStatuses = new List<int>()
             {
-                (int)PackageStatus.eStatus.productionControlled,
+                (int)PackageStatus.eStatus.Printed,
             };
             WrapperDTO wrapper = GetWrapperBySerial(serial);
             if (wrapper != null)
@@ -343,7 +342,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         {
                             Result = true,
                             Item = mapper.Map<ChildViewModel>(wrapper),
-                            Description = String.Format("{0} № {1} добавлена", PackageType.Description(PackageType.eType.wrapper), serial),
+                            Description = String.Format("{0} № {1} добавлена", PackageType.Description(PackageType.eType.Wrapper), serial),
                         }, JsonRequestBehavior.AllowGet);
                     }
                     else
@@ -352,7 +351,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         {
                             Result = false,
                             Description = String.Format("{0} № {1} из другой серии",
-                                PackageType.Description(PackageType.eType.wrapper), serial),
+                                PackageType.Description(PackageType.eType.Wrapper), serial),
                         }, JsonRequestBehavior.AllowGet);
                     }
                 }
@@ -362,7 +361,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                     {
                         Result = false,
                         Description = String.Format("{0} № {1} имеет неподходящий статус '{2}'",
-                            PackageType.Description(PackageType.eType.wrapper), serial, PackageStatus.Description((int)wrapper.status)),
+                            PackageType.Description(PackageType.eType.Wrapper), serial, PackageStatus.Description((int)wrapper.status)),
                     }, JsonRequestBehavior.AllowGet);
                 }
             }
@@ -372,7 +371,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 {
                     Result = false,
                     Description = String.Format("{0} № {1} не найдена",
-                        PackageType.Description(PackageType.eType.wrapper), serial),
+                        PackageType.Description(PackageType.eType.Wrapper), serial),
                 }, JsonRequestBehavior.AllowGet);
             }
             return result;
@@ -414,7 +413,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             if (id != null)
             {
                 SnDTO dto = GetSnByID(id);
-                dto.status = (byte)PackageStatus.eStatus.productionControlled;
+                dto.status = (byte)PackageStatus.eStatus.Printed;
                 dto.parent_id = null;
                 dto.parent_type = null;
                 // child_amount is stored in the case record and not counted from the children, so
@@ -423,7 +422,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 if (parent.child_amount <= 0)
                 {
                     parent.child_amount = 0;
-                    parent.status = (byte)PackageStatus.eStatus.production_Empty;
+                    parent.status = (byte)PackageStatus.eStatus.Empty;
                     // Only a case that has just become empty is counted out of its pallet. A case
                     // that still holds items stays counted in the pallet's child_amount.
                     UpdateParent(parent);
@@ -456,13 +455,13 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             if (id != null)
             {
                 WrapperDTO dto = GetWrapperByID(id);
-                dto.status = (byte)PackageStatus.eStatus.productionControlled;
+                dto.status = (byte)PackageStatus.eStatus.Printed;
                 dto.parent_id = null;
                 parent.child_amount--;
                 if (parent.child_amount <= 0)
                 {
                     parent.child_amount = 0;
-                    parent.status = (byte)PackageStatus.eStatus.production_Empty;
+                    parent.status = (byte)PackageStatus.eStatus.Empty;
                     UpdateParent(parent);
                 }
                 result = Json(new
@@ -501,7 +500,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 }
                 if (parent.child_amount == 0)
                 {
-                    parent.status = (byte)PackageStatus.eStatus.production_Empty;
+                    parent.status = (byte)PackageStatus.eStatus.Empty;
                 }
             }
         }
@@ -525,7 +524,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         // finds the pallet through it.
                         UpdateParent(caseDto);
                         caseDto.parent_id = null;
-                        caseDto.status = (byte)PackageStatus.eStatus.productionControlled;
+                        caseDto.status = (byte)PackageStatus.eStatus.Printed;
                         result = Json(new
                         {
                             Result = true,
@@ -604,10 +603,10 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             long count;
             // Children are matched by parent id and parent type box, so a packet linked to a
             // pallet or wrapper with the same id is left out.
-            List<SnDTO> data = GetSnsByFilter(new SnFilterDTO() { parent_id = dto.id, parent_type = (byte)PackageType.eType.box }, out count);
+            List<SnDTO> data = GetSnsByFilter(new SnFilterDTO() { parent_id = dto.id, parent_type = (byte)PackageType.eType.Case }, out count);
             IEnumerable<string[]> result = data.Select(c => new string[]{
                 c.id.ToString(),
-                PackageType.Description(PackageType.eType.packet),
+                PackageType.Description(PackageType.eType.Packet),
                 c.serial,
                 0.ToString(),
                 PackageStatus.Description((int)c.status),
@@ -628,7 +627,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         {
             IEnumerable<string[]> result = GetWrappersByParrentID(dto.id).Select(c => new string[]{
                 c.id.ToString(),
-                PackageType.Description(PackageType.eType.wrapper),
+                PackageType.Description(PackageType.eType.Wrapper),
                 c.serial,
                 c.child_amount.ToString(),
                 PackageStatus.Description((int)c.status),
@@ -654,10 +653,10 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 {
                     switch ((PackageType.eType)dto.child_type)
                     {
-                        case PackageType.eType.packet:
+                        case PackageType.eType.Packet:
                             result = GetPacketsForCase(dto);
                             break;
-                        case PackageType.eType.wrapper:
+                        case PackageType.eType.Wrapper:
                             result = GetWrappersForCase(dto);
                             break;
                     }
@@ -684,12 +683,12 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             {
                 (dto as SnDTO).parent_id = null;
                 (dto as SnDTO).parent_type = null;
-                (dto as SnDTO).status = (byte)PackageStatus.eStatus.productionControlled;
+                (dto as SnDTO).status = (byte)PackageStatus.eStatus.Printed;
             }
             else if (dto is WrapperDTO)
             {
                 (dto as WrapperDTO).parent_id = null;
-                (dto as WrapperDTO).status = (byte)PackageStatus.eStatus.productionControlled;
+                (dto as WrapperDTO).status = (byte)PackageStatus.eStatus.Printed;
             }                                         
         }
 
@@ -715,7 +714,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         result = Json(new
                         {
                             Result = false,
-                            Description = String.Format("{0} не найден", PackageType.Description(PackageType.eType.box))
+                            Description = String.Format("{0} не найден", PackageType.Description(PackageType.eType.Case))
                         }, JsonRequestBehavior.AllowGet);
                     }
                 }
@@ -757,17 +756,17 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         private void AddChild(CaseDTO parent, dynamic child)
         {
             child.parent_id = parent.id;
-            child.status = (byte)PackageStatus.eStatus.production_Boxed;
+            child.status = (byte)PackageStatus.eStatus.Aggregated;
             if (child is SnDTO)
             {
                 // Only packets record the kind of parent they belong to. Wrappers keep only
                 // parent_id.
-                child.parent_type = (int)PackageType.eType.box;
-                parent.child_type = (int)PackageType.eType.packet;
+                child.parent_type = (int)PackageType.eType.Case;
+                parent.child_type = (int)PackageType.eType.Packet;
             }
             else if (child is WrapperDTO)
             {
-                parent.child_type = (int)PackageType.eType.wrapper;
+                parent.child_type = (int)PackageType.eType.Wrapper;
             }
             parent.child_amount++;
         }
@@ -779,7 +778,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         private void RemoveChild(CaseDTO parent, dynamic child)
         {
             child.parent_id = null;
-            child.status = (byte)PackageStatus.eStatus.productionControlled;
+            child.status = (byte)PackageStatus.eStatus.Printed;
             if (child is SnDTO)
             {
                 child.parent_type = null;
@@ -791,7 +790,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             }
             if (parent.child_amount == 0)
             {
-                parent.status = (byte)PackageStatus.eStatus.production_Empty;
+                parent.status = (byte)PackageStatus.eStatus.Empty;
             }
         }
 
@@ -810,29 +809,29 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 #region add
                 if (addedItems != null && addedItems.Count > 0)
                 {
-                    if (@case.child_type == (int)PackageType.eType.packet)
+                    if (@case.child_type == (int)PackageType.eType.Packet)
                     {
-                        GetSnsByIDs(addedItems).Where(x => x.status == (byte)PackageStatus.eStatus.productionControlled).ToList().ForEach(x =>
+                        GetSnsByIDs(addedItems).Where(x => x.status == (byte)PackageStatus.eStatus.Printed).ToList().ForEach(x =>
                         {
                             AddChild(@case, x);
                         });
                         // AddChild does not change the case status, so an Empty case that now has
                         // children is moved back to productionControlled here. A case in any other
                         // status keeps it.
-                        if ((@case.status == (int)PackageStatus.eStatus.production_Empty) && (@case.child_amount > 0))
+                        if ((@case.status == (int)PackageStatus.eStatus.Empty) && (@case.child_amount > 0))
                         { 
-                            @case.status = (int)PackageStatus.eStatus.productionControlled;
+                            @case.status = (int)PackageStatus.eStatus.Printed;
                         }
                     }
-                    else if (@case.child_type == (int)PackageType.eType.wrapper)
+                    else if (@case.child_type == (int)PackageType.eType.Wrapper)
                     {
-                        GetWrapperByIDs(addedItems).Where(x => x.status == (byte)PackageStatus.eStatus.productionControlled).ToList().ForEach(x =>
+                        GetWrapperByIDs(addedItems).Where(x => x.status == (byte)PackageStatus.eStatus.Printed).ToList().ForEach(x =>
                         {
                             AddChild(@case, x);
                         });
-                        if ((@case.status == (int)PackageStatus.eStatus.production_Empty) && (@case.child_amount > 0))
+                        if ((@case.status == (int)PackageStatus.eStatus.Empty) && (@case.child_amount > 0))
                         {
-                            @case.status = (int)PackageStatus.eStatus.productionControlled;
+                            @case.status = (int)PackageStatus.eStatus.Printed;
                         }
                     }
                 }
@@ -840,9 +839,9 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 #region remove
                 if (removedItems != null && removedItems.Count > 0)
                 {
-                    if (@case.child_type == (int)PackageType.eType.packet)
+                    if (@case.child_type == (int)PackageType.eType.Packet)
                     {
-                        GetSnsByIDs(removedItems).Where(x => x.status == (byte)PackageStatus.eStatus.production_Boxed).ToList().ForEach(x =>
+                        GetSnsByIDs(removedItems).Where(x => x.status == (byte)PackageStatus.eStatus.Aggregated).ToList().ForEach(x =>
                         {
                             RemoveChild(@case, x);
                         });
@@ -850,18 +849,18 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         // after the whole batch of removals.
                         if (@case.child_amount == 0)
                         { 
-                            @case.status = (int)PackageStatus.eStatus.production_Empty;
+                            @case.status = (int)PackageStatus.eStatus.Empty;
                         }
                     }
-                    else if (@case.child_type == (int)PackageType.eType.wrapper)
+                    else if (@case.child_type == (int)PackageType.eType.Wrapper)
                     {
-                        GetWrapperByIDs(removedItems).Where(x => x.status == (byte)PackageStatus.eStatus.production_Boxed).ToList().ForEach(x =>
+                        GetWrapperByIDs(removedItems).Where(x => x.status == (byte)PackageStatus.eStatus.Aggregated).ToList().ForEach(x =>
                         {
                             RemoveChild(@case, x);
                         });
                         if (@case.child_amount == 0)
                         { 
-                            @case.status = (int)PackageStatus.eStatus.production_Empty;
+                            @case.status = (int)PackageStatus.eStatus.Empty;
                         }
                     }
                 }
@@ -870,7 +869,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 {
                     Result = true,
                     Item = mapper.Map<CaseViewModel>(@case),
-                    Description = String.Format("{0} № {1} переупакована", PackageType.Description(PackageType.eType.box), @case.serial)
+                    Description = String.Format("{0} № {1} переупакована", PackageType.Description(PackageType.eType.Case), @case.serial)
                 }, JsonRequestBehavior.AllowGet);
             }
             else
@@ -878,7 +877,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 result = Json(new WebResult()
                 {
                     Result = false,
-                    Description = String.Format("{0} не найден", PackageType.Description(PackageType.eType.box))
+                    Description = String.Format("{0} не найден", PackageType.Description(PackageType.eType.Case))
                 }, JsonRequestBehavior.AllowGet);
             }
 
@@ -898,26 +897,26 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 #region add
                 if (addedItems != null && addedItems.Count > 0)
                 {
-                    if (@case.child_type == (int)PackageType.eType.packet)
+                    if (@case.child_type == (int)PackageType.eType.Packet)
                     {
-                        GetSnsByIDs(addedItems).Where(x => x.status == (byte)PackageStatus.eStatus.productionControlled).ToList().ForEach(x =>
+                        GetSnsByIDs(addedItems).Where(x => x.status == (byte)PackageStatus.eStatus.Printed).ToList().ForEach(x =>
                         {
                             AddChild(@case, x);
                         });
-                        if ((@case.status == (int)PackageStatus.eStatus.production_Empty) && (@case.child_amount > 0))
+                        if ((@case.status == (int)PackageStatus.eStatus.Empty) && (@case.child_amount > 0))
                         { 
-                            @case.status = (int)PackageStatus.eStatus.productionControlled;
+                            @case.status = (int)PackageStatus.eStatus.Printed;
                         }
                     }
-                    else if (@case.child_type == (int)PackageType.eType.wrapper)
+                    else if (@case.child_type == (int)PackageType.eType.Wrapper)
                     {
-                        GetWrapperByIDs(addedItems).Where(x => x.status == (byte)PackageStatus.eStatus.productionControlled).ToList().ForEach(x =>
+                        GetWrapperByIDs(addedItems).Where(x => x.status == (byte)PackageStatus.eStatus.Printed).ToList().ForEach(x =>
                         {
                             AddChild(@case, x);
                         });
-                        if ((@case.status == (int)PackageStatus.eStatus.production_Empty) && (@case.child_amount > 0))
+                        if ((@case.status == (int)PackageStatus.eStatus.Empty) && (@case.child_amount > 0))
                         { 
-                            @case.status = (int)PackageStatus.eStatus.productionControlled;
+                            @case.status = (int)PackageStatus.eStatus.Printed;
                         }
                     }
                 }
@@ -926,7 +925,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 {
                     Result = true,
                     Item = mapper.Map<CaseViewModel>(@case),
-                    Description = String.Format("Ручная агрегация {0} № {1}", PackageType.Description(PackageType.eType.box), @case.serial)
+                    Description = String.Format("Ручная агрегация {0} № {1}", PackageType.Description(PackageType.eType.Case), @case.serial)
                 }, JsonRequestBehavior.AllowGet);
             }
             else
@@ -934,7 +933,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 result = Json(new WebResult()
                 {
                     Result = false,
-                    Description = String.Format("{0} не найден", PackageType.Description(PackageType.eType.box))
+                    Description = String.Format("{0} не найден", PackageType.Description(PackageType.eType.Case))
                 }, JsonRequestBehavior.AllowGet);
             }
 
@@ -993,7 +992,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 else
                 {
                     result = false;
-                    description = String.Format("{0} не найден", PackageType.Description(PackageType.eType.box));
+                    description = String.Format("{0} не найден", PackageType.Description(PackageType.eType.Case));
                 }
             }
             else
@@ -1013,27 +1012,27 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         {
             bool result = true;
             description = "";
-            if ((dto.status == (int)PackageStatus.eStatus.production_Boxed) ||
-                (dto.status == (int)PackageStatus.eStatus.productionControlled))
+            if ((dto.status == (int)PackageStatus.eStatus.Aggregated) ||
+                (dto.status == (int)PackageStatus.eStatus.Printed))
             {
                 // Children are only looked up when the stored count is positive. A case whose
                 // count is already 0 has any remaining links left in place.
                 if (dto.child_amount > 0)
                 {
-                    if (dto.child_type == (int)PackageType.eType.wrapper)
+                    if (dto.child_type == (int)PackageType.eType.Wrapper)
                     {
                         GetWrapperByParrentID(dto.id).ForEach(x => ResetParent(x));
                     }
-                    else if (dto.child_type == (int)PackageType.eType.packet)
+                    else if (dto.child_type == (int)PackageType.eType.Packet)
                     {
                         long count;
-                        GetSnsByFilter(new SnFilterDTO() { parent_id = dto.id, parent_type = (byte)PackageType.eType.box }, out count).ForEach(x => ResetParent(x));
+                        GetSnsByFilter(new SnFilterDTO() { parent_id = dto.id, parent_type = (byte)PackageType.eType.Case }, out count).ForEach(x => ResetParent(x));
                     }
                 }
                 dto.child_amount = 0;
-                dto.status = (byte)PackageStatus.eStatus.production_Empty;
+                dto.status = (byte)PackageStatus.eStatus.Empty;
                 description = String.Format("Распаковка: {0} № {1}",
-                    PackageType.Description(PackageType.eType.box), dto.serial);
+                    PackageType.Description(PackageType.eType.Case), dto.serial);
                 // The case is taken off its pallet after it is emptied. UpdateParent needs
                 // parent_id, so parent_id is cleared after it.
                 if (dto.parent_id != null)
@@ -1046,7 +1045,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             {
                 result = false;
                 description = String.Format("{0} № {1} в статусе '{2}' не может быть распакован",
-                    PackageType.Description(PackageType.eType.box), dto.serial, PackageStatus.Description((int)dto.status));
+                    PackageType.Description(PackageType.eType.Case), dto.serial, PackageStatus.Description((int)dto.status));
             }
             return result;
         }
@@ -1143,7 +1142,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 if (dto != null)
                 {
                     long countChildPackets;
-                    List<SnDTO> data = GetSnsByFilter(new SnFilterDTO() { parent_id = id, parent_type = (byte)PackageType.eType.box }, out countChildPackets);
+                    List<SnDTO> data = GetSnsByFilter(new SnFilterDTO() { parent_id = id, parent_type = (byte)PackageType.eType.Case }, out countChildPackets);
                     result = Json(new
                     {
                         product_name = dto.product_name,
@@ -1183,7 +1182,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             long count;
             // Paged by the table's start and length. The same count is sent as both total and
             // filtered.
-            List<SnDTO> result = GetSnsByFilter(new SnFilterDTO() { parent_id = id, parent_type = (byte)PackageType.eType.box }, out count, param.start, param.length);
+            List<SnDTO> result = GetSnsByFilter(new SnFilterDTO() { parent_id = id, parent_type = (byte)PackageType.eType.Case }, out count, param.start, param.length);
             IEnumerable<string[]> data = result.Select(c => new string[] {
                 c.date.ToString("yyyy-MM-dd HH:mm:ss"),
                 c.batch_serial,
@@ -1205,7 +1204,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         /// </summary>
         public ActionResult GetPrintedOnlyAjax(TableParams param, int? batch_id)
         {
-            return GetListAjax(param, batch_id, null, null, (int)PackageStatus.eStatus.productionControlled, null, null, null);
+            return GetListAjax(param, batch_id, null, null, (int)PackageStatus.eStatus.Printed, null, null, null);
         }
 
         public ActionResult GetListAjax(TableParams param, int?  batch_id, string batch_serial, string sn, int? status, string filter_date, string product_gtin, string product_name)
@@ -1287,16 +1286,16 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             ChildListTuple result = new ChildListTuple()
             {
                 Count = 0,
-                ChildType = PackageType.eType.none,
+                ChildType = PackageType.eType.Unknown,
             };
             if (id != null)
             {
                 long count;
-                List<SnDTO> child_sns = GetSnsByFilter(new SnFilterDTO() { parent_id = (int)id, parent_type = (byte)PackageType.eType.box }, out count);
+                List<SnDTO> child_sns = GetSnsByFilter(new SnFilterDTO() { parent_id = (int)id, parent_type = (byte)PackageType.eType.Case }, out count);
                 if (child_sns != null && child_sns.Count > 0)
                 {
                     result.Count = child_sns.Count;
-                    result.ChildType = PackageType.eType.packet;
+                    result.ChildType = PackageType.eType.Packet;
                     ViewBag.ChildList = mapper.Map<List<SnViewModel>>(child_sns);
                 }
                 else
@@ -1305,7 +1304,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                     if (child_sets != null && child_sets.Count > 0)
                     {
                         result.Count = child_sets.Count;
-                        result.ChildType = PackageType.eType.wrapper;
+                        result.ChildType = PackageType.eType.Wrapper;
                         ViewBag.ChildList = mapper.Map<List<WrapperViewModel>>(child_sets);
                     }
                 }

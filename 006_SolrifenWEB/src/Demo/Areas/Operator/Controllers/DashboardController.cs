@@ -76,7 +76,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             long iTotalRecords = 0;
             var equipmentList = GetAllEquipment();
             if (ConditionalCompilation.IsSpecial)
-                equipmentList = equipmentList?.Where(e => e.equipment_type == 2);       
+                equipmentList = equipmentList?.Where(e => e.equipment_type == 2).ToList();       
             var productionEquipmentList = new List<ProductionEquipmentViewModel>();
             foreach (var item in equipmentList)
             {
@@ -87,13 +87,13 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 // Precedence: an inactive line is NotActive even if it answers; a missing or
                 // failed response is Error; a non-empty loaded order name means Work.
                 if (!item.active)
-                    status = EquipmentStatus.eStatus.NotActive;
+                    status = EquipmentStatus.eStatus.Inactive;
                 else if (response == null || !response.Result)
                     status = EquipmentStatus.eStatus.Error;
                 else if (response.LoadedOrderName != "") // !! indicating if order loaded
-                    status = EquipmentStatus.eStatus.Work;
+                    status = EquipmentStatus.eStatus.Busy;
                 else
-                    status = EquipmentStatus.eStatus.NotWork;
+                    status = EquipmentStatus.eStatus.Idle;
                 productionEquipmentList.Add(new ProductionEquipmentViewModel
                     {
                         equipment_id = item.equipment_id,

@@ -86,15 +86,15 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                                         // NotWork.
                                         if (!String.IsNullOrEmpty(response.LoadedOrderName))
                                         {
-                                            model.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.Work);
-                                            model.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.Work);
+                                            model.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.Busy);
+                                            model.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.Busy);
                                             model.current_order = response.LoadedOrderName;
                                             model.current_order_status = LineStatus.GetDescription(response.LoadedOrderStatus);
                                         }
                                         else
                                         {
-                                            model.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.NotWork);
-                                            model.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.NotWork);
+                                            model.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.Idle);
+                                            model.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.Idle);
                                         }
                                         // Articles are fetched only after a successful status
                                         // response, whether or not an order is loaded.
@@ -114,8 +114,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                             }
                             else
                             {
-                                model.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.NotActive);
-                                model.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.NotActive);
+                                model.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.Inactive);
+                                model.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.Inactive);
                             }
 
                             result = View(model);
@@ -209,7 +209,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         {
             var equipmentList = GetAllEquipment();
             if (ConditionalCompilation.IsSpecial)
-                equipmentList = equipmentList?.Where(e => e.equipment_type == 2);
+                equipmentList = equipmentList?.Where(e => e.equipment_type == 2).ToList();
 
             // Both counts are the full list size, since no filtering or paging is applied;
             // enumerating a deferred query re-runs it.
@@ -233,15 +233,15 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         // success without an order is NotWork; a failure is Error.
                         if (response.Result && !String.IsNullOrEmpty(response.LoadedOrderName))
                         {
-                            tableData.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.Work);
-                            tableData.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.Work);
+                            tableData.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.Busy);
+                            tableData.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.Busy);
                             tableData.current_order = response.LoadedOrderName;
                             tableData.current_order_status = LineStatus.GetDescription(response.LoadedOrderStatus);
                         }
                         else if (response.Result)
                         {
-                            tableData.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.NotWork);
-                            tableData.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.NotWork);
+                            tableData.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.Idle);
+                            tableData.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.Idle);
                         }
                         else
                         {
@@ -258,8 +258,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 }
                 else
                 {
-                    tableData.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.NotActive);
-                    tableData.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.NotActive);
+                    tableData.status_text = EquipmentStatus.Description(EquipmentStatus.eStatus.Inactive);
+                    tableData.status_color = EquipmentStatus.Color(EquipmentStatus.eStatus.Inactive);
                 }
 
                 resultEquipmentList.Add(tableData);

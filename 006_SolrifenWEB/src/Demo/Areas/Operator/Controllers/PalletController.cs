@@ -107,20 +107,20 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             {                
                 if (addedItems != null && addedItems.Count > 0)
                 {
-                    GetCaseByIDs(addedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.InProduction).ToList().ForEach(x => {
+                    GetCaseByIDs(addedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty).ToList().ForEach(x => {
                         AddChild(pallet, x); });
-                    if (pallet.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.InProduction && pallet.child_amount > 0)
+                    if (pallet.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty && pallet.child_amount > 0)
                     {
-                        pallet.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Created_Closed;
+                        pallet.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Printed;
                     }
                 }
                 if (removedItems != null && removedItems.Count > 0)
                 {
-                    GetCaseByIDs(removedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Aggregated_Closed).ToList().ForEach(x => {
+                    GetCaseByIDs(removedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Aggregated).ToList().ForEach(x => {
                         RemoveChild(pallet, x); });
                     if (pallet.child_amount == 0)
                     {
-                        pallet.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Created;
+                        pallet.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.New;
                     }
                 }
                 return Json(
@@ -141,11 +141,11 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             {
                 if (addedItems != null && addedItems.Count > 0)
                 {
-                    GetCaseByIDs(addedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.InProduction).ToList().ForEach(x => {
+                    GetCaseByIDs(addedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty).ToList().ForEach(x => {
                         AddChild(pallet, x); });
-                    if (pallet.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.InProduction && pallet.child_amount > 0)
+                    if (pallet.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty && pallet.child_amount > 0)
                     {
-                        pallet.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Created_Closed;
+                        pallet.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Printed;
                     }
                 }
                 return Json(
@@ -182,7 +182,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         private void AddChild(PalletDTO parent, CaseDTO child)
         {
             child.parent_id = parent.id;
-            child.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Aggregated_Closed;
+            child.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Aggregated;
             parent.child_amount++;
             parent.child_type = (byte)PackageType.eType.Case;
         }
@@ -190,20 +190,20 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         private void RemoveChild(PalletDTO parent, CaseDTO child)
         {
             child.parent_id = null;
-            child.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Created_Closed;
+            child.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Printed;
             parent.child_amount--;
             if (parent.child_amount < 0)
                 parent.child_amount = 0;
             if (parent.child_amount == 0)
             {
-                parent.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.InProduction;
+                parent.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty;
             }
         }
 
         private void ResetParent(CaseDTO dto)
         {
             dto.parent_id = null;
-            dto.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Created_Closed;
+            dto.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Printed;
         }
 
         public ActionResult SaveAjax(int? id, int? status, int? child_type, List<int> addedItems, List<int> removedItems)
@@ -220,14 +220,14 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         {
             bool result = true;
             description = "";
-            if ((new List<int> { (int)BLL.Logic.PackageStatus.eStatus.Created_Closed }).Contains(dto.status))
+            if ((new List<int> { (int)BLL.Logic.PackageStatus.eStatus.Printed }).Contains(dto.status))
             {
                 if (dto.child_amount > 0)
                 {
                     GetCasesByParrentID((int)dto.id).ForEach(x => { ResetParent(x); });
                 }
                 dto.child_amount = 0;
-                dto.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.InProduction;
+                dto.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty;
                 description = $"Распаковка: {PackageType.Description(PackageType.eType.Pallet)} № {dto.serial}";
             }
             else
@@ -344,7 +344,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 {
                     List<int> availableStatuses = new List<int>
                     {
-                        (int)BLL.Logic.PackageStatus.eStatus.Created_Closed
+                        (int)BLL.Logic.PackageStatus.eStatus.Printed
                     };
 
                     var _case = GetCaseBySerial(serial);
@@ -394,9 +394,9 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         }
                         if(parent.child_amount == 0)
                         {
-                            parent.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.InProduction;
+                            parent.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty;
                         }
-                        child.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Created_Closed;
+                        child.status = (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Printed;
                         child.parent_id = null;
                         result = Json(new { Result = true, serial = child.serial, Item = mapper.Map<PalletViewModel>(parent) }, JsonRequestBehavior.AllowGet);
                     }
@@ -494,7 +494,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         {
             var recordsTotalAmount = GetPalletCount();
 
-            var query = GetPalletsByFilter(PrepareFilter(param, batch_id, batch_serial, sn, status, filter_date, product_gtin, product_name), out long recordsFilteredAmount, start: param.start, length: param.length);
+            var query = GetPalletsByFilter(PrepareFilter(param, batch_id, batch_serial, sn, status, filter_date, product_gtin, product_name), out long recordsFilteredAmount, skip: param.start, pageSize: param.length);
 
             var data = query.Select(c => new[]
             {

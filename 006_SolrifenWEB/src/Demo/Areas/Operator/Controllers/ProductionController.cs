@@ -219,14 +219,14 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             List<SelectListItem> items = new List<SelectListItem>();
             // Value holds the enum's byte code as text, so the posted form binds straight back to
             // the byte fields.
-            items.Add(new SelectListItem { Value = ((byte)Alphabet.RussianLowercase).ToString(), Text = Alphabet.Description((byte)Alphabet.RussianLowercase) });
-            items.Add(new SelectListItem { Value = ((byte)Alphabet.EnglishLowercase).ToString(), Text = Alphabet.Description((byte)Alphabet.EnglishLowercase) });
-            items.Add(new SelectListItem { Value = ((byte)Alphabet.Digits).ToString(), Text = Alphabet.Description((byte)Alphabet.Digits) });
+            items.Add(new SelectListItem { Value = ((byte)Alphabet.eType.DigitsLetters).ToString(), Text = Alphabet.Description((byte)Alphabet.eType.DigitsLetters) });
+            items.Add(new SelectListItem { Value = ((byte)Alphabet.eType.LettersOnly).ToString(), Text = Alphabet.Description((byte)Alphabet.eType.LettersOnly) });
+            items.Add(new SelectListItem { Value = ((byte)Alphabet.eType.DigitsOnly).ToString(), Text = Alphabet.Description((byte)Alphabet.eType.DigitsOnly) });
             model.AlphabetList = new SelectList(items, "Value", "Text");
 
             items = new List<SelectListItem>();
-            items.Add(new SelectListItem { Value = ((byte)Letters.UpperAndLower).ToString(), Text = Letters.Description((byte)Letters.UpperAndLower) });
-            items.Add(new SelectListItem { Value = ((byte)Letters.Lowercase).ToString(), Text = Letters.Description((byte)Letters.Lowercase) });
+            items.Add(new SelectListItem { Value = ((byte)Letters.eType.UpperCase).ToString(), Text = Letters.Description((byte)Letters.eType.UpperCase) });
+            items.Add(new SelectListItem { Value = ((byte)Letters.eType.LowerCase).ToString(), Text = Letters.Description((byte)Letters.eType.LowerCase) });
             model.LettersList = new SelectList(items, "Value", "Text");
         }
 
@@ -242,10 +242,10 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 // length of 6.
                 ProductionViewModel model = new ProductionViewModel()
                 {
-                    order_type = (byte)OrderType.WithReport,
+                    order_type = (byte)OrderType.eType.External,
                     from_erp = false,
-                    alphabet = (byte)Alphabet.RussianLowercase,
-                    letters = (byte)Letters.UpperAndLower,
+                    alphabet = (byte)Alphabet.eType.DigitsLetters,
+                    letters = (byte)Letters.eType.UpperCase,
                     batch_serial_length = 6,
                     generate_order_name = true,
                     articleList = GetArticleList(),
@@ -667,7 +667,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             // rows returned.
             long recordsTotal = equipment.Count();
             if (ConditionalCompilation.IsSpecial)
-                equipment = equipment?.Where(e => e.equipment_type == (int)EquipmentType.Shell);
+                equipment = equipment?.Where(e => e.equipment_type == (int)EquipmentType.eType.MarkingCore);
 
             List<ProductionEquipmentViewModel> list = new List<ProductionEquipmentViewModel>();
             foreach (EquipmentDTO e in equipment)
@@ -681,11 +681,11 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 // missing or failed reply is NoConnection, then a loaded order name means Busy.
                 if (!e.active)
                 {
-                    equipmentStatus = EquipmentStatus.eStatus.Disable;
+                    equipmentStatus = EquipmentStatus.eStatus.Disabled;
                 }
                 else if (lineStatus == null || !lineStatus.Result)
                 {
-                    equipmentStatus = EquipmentStatus.eStatus.NoConnection;
+                    equipmentStatus = EquipmentStatus.eStatus.Error;
                 }
                 else
                 {
@@ -693,7 +693,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                     if (lineStatus.LoadedOrderName != "")
                         equipmentStatus = EquipmentStatus.eStatus.Busy;
                     else
-                        equipmentStatus = EquipmentStatus.eStatus.Ready;
+                        equipmentStatus = EquipmentStatus.eStatus.Idle;
                 }
 
                 list.Add(new ProductionEquipmentViewModel
@@ -721,7 +721,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         public ActionResult GetArticleListAjax(int equipment_id)
         {
             ActionResult res = null;
-            GetArticleListResponse response = GetArticleList(equipment_id);
+            GetArticleListResponse response = BasicController.GetArticleList(equipment_id);
             if (response != null)
             {
                 // Article names are sent wrapped in square brackets; the detail actions strip them
@@ -778,7 +778,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                             ProductionViewModel model = mapper.Map<ProductionDTO, ProductionViewModel>(dto);
                             // Orders without a report use the company's own details as the
                             // customer.
-                            if (dto.order_type == (byte)OrderType.WithoutReport)
+                            if (dto.order_type == (byte)OrderType.eType.Internal)
                             {
                                 model.customer_address = settingsDto.company_address;
                                 model.customer_name = settingsDto.company_name;
@@ -893,7 +893,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             List<SelectListItem> items = new List<SelectListItem>();
             if (id != null)
             {
-                var response = GetArticleList(id.Value);
+                var response = BasicController.GetArticleList(id.Value);
                 if (response != null)
                 {
                     items.AddRange(response.Articles.Select(x => new SelectListItem { Text = $"[{x.Name}]", Value = $"[{x.Name}]" }).ToList());

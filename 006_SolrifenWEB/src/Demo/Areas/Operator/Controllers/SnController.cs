@@ -329,7 +329,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             {
                 // Only shipped or printed packs may be detached. Any other status is refused, and
                 // the response names that status.
-                if (new List<int>() { PackageStatus.Shipped, PackageStatus.Printed }.Contains(sn.status))
+                if (new List<int>() { (int)PackageStatus.eStatus.Shipped, (int)PackageStatus.eStatus.Printed }.Contains(sn.status))
                 {
                     if (sn.parent_id != null && sn.parent_type != null)
                     {
@@ -361,7 +361,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                     // After detaching, the pack goes back to the printed state with no parent,
                     // whether it was shipped or printed before. Both parent fields are cleared
                     // together so the pack never points at a parent id without a type.
-                    sn.status = PackageStatus.Printed;
+                    sn.status = (byte)PackageStatus.eStatus.Printed;
                     sn.parent_id = null;
                     sn.parent_type = null;
                     // The returned pack is mapped after the changes above, so the client sees the
@@ -384,7 +384,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         public ActionResult GetPrintedOnlyAjax(TableParams param, int? batch_id)
         {
             // Same listing with the status fixed to printed and no other filters except the batch.
-            return GetListAjax(param, batch_id, null, null, PackageStatus.Printed, null, null, null);
+            return GetListAjax(param, batch_id, null, null, (int)PackageStatus.eStatus.Printed, null, null, null);
         }
 
         [HttpPost]
@@ -624,8 +624,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             var bytes = new byte[fileStream.Length];
             fileStream.Read(bytes, 0, (int)fileStream.Length);
             fileStream.Close();
-            File.Delete(tempPath);
-            File.Delete(tempFile);
+            System.IO.File.Delete(tempPath);
+            System.IO.File.Delete(tempFile);
             return Convert.ToBase64String(bytes, 0, bytes.Length);
         }
 

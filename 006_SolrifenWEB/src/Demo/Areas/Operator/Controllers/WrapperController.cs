@@ -49,8 +49,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 					cfg.CreateMap<SnDTO, ChildViewModel>()
 						.ForMember(d => d.id, opt => opt.MapFrom(src => src.id))
 						.ForMember(d => d.serial, opt => opt.MapFrom(src => src.serial))
-						.ForMember(d => d.type, opt => opt.MapFrom(src => (int)PackageType.eType.Sn))
-						.ForMember(d => d.type_text, opt => opt.MapFrom(src => PackageType.Description(PackageType.eType.Sn)))
+						.ForMember(d => d.type, opt => opt.MapFrom(src => (int)PackageType.eType.Packet))
+						.ForMember(d => d.type_text, opt => opt.MapFrom(src => PackageType.Description(PackageType.eType.Packet)))
 						.ForMember(d => d.status, opt => opt.MapFrom(src => src.status))
 						.ForMember(d => d.status_text, opt => opt.MapFrom(src => PackageStatus.Description(src.status)))
 						.ForMember(d => d.status_color, opt => opt.MapFrom(src => PackageStatus.TableColor(src.status)))
@@ -435,10 +435,10 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 		{
 			child.parent_id = parent.id;
 			child.parent_type = (int)PackageType.eType.Wrapper;
-			child.status = (int)PackageStatus.eStatus.InCase;
+			child.status = (int)PackageStatus.eStatus.Aggregated;
 
 			parent.child_amount++;
-			parent.child_type = (int)PackageType.eType.Sn;
+			parent.child_type = (int)PackageType.eType.Packet;
 		}
 
 		/// <summary>
@@ -454,7 +454,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 			parent.child_amount--;
 			if (parent.child_amount < 0) parent.child_amount = 0;
 
-			if (parent.child_amount == 0) parent.status = (int)PackageStatus.eStatus.Formed;
+			if (parent.child_amount == 0) parent.status = (int)PackageStatus.eStatus.Empty;
 		}
 
 		public ActionResult SaveAjax(int? id, int? status, List<int> addedItems, List<int> removedItems)
@@ -482,7 +482,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 					GetSnsByIDs(addedItems).Where(x => x.status == (int)PackageStatus.eStatus.Printed)
 						.ToList().ForEach(x => AddChild(wrapper, x));
 					// An empty wrapper is Formed. Once it holds units, it goes back to Printed.
-					if (wrapper.status == (int)PackageStatus.eStatus.Formed && wrapper.child_amount > 0)
+					if (wrapper.status == (int)PackageStatus.eStatus.Empty && wrapper.child_amount > 0)
 						wrapper.status = (int)PackageStatus.eStatus.Printed;
 				}
 
@@ -491,10 +491,10 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 				{
 					// Only InCase units are taken out. RemoveChild lowers the count and sets
 					// Formed when it reaches zero.
-					GetSnsByIDs(removedItems).Where(x => x.status == (int)PackageStatus.eStatus.InCase)
+					GetSnsByIDs(removedItems).Where(x => x.status == (int)PackageStatus.eStatus.Aggregated)
 						.ToList().ForEach(x => RemoveChild(wrapper, x));
 					if (wrapper.child_amount == 0)
-						wrapper.status = (int)PackageStatus.eStatus.Formed;
+						wrapper.status = (int)PackageStatus.eStatus.Empty;
 				}
 
 				return Json(new WebResult
@@ -525,7 +525,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 				{
 					GetSnsByIDs(addedItems).Where(x => x.status == (int)PackageStatus.eStatus.Printed)
 						.ToList().ForEach(x => AddChild(wrapper, x));
-					if (wrapper.status == (int)PackageStatus.eStatus.Formed && wrapper.child_amount > 0)
+					if (wrapper.status == (int)PackageStatus.eStatus.Empty && wrapper.child_amount > 0)
 						wrapper.status = (int)PackageStatus.eStatus.Printed;
 				}
 
@@ -572,7 +572,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 								{
 									success = true,
 									item = mapper.Map<ChildViewModel>(dto),
-									description = $"{PackageType.Description(PackageType.eType.Sn)} № {serial} добавлена"
+									description = $"{PackageType.Description(PackageType.eType.Packet)} № {serial} добавлена"
 								}, JsonRequestBehavior.AllowGet);
 							}
 							else
@@ -580,7 +580,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 								result = Json(new
 								{
 									success = false,
-									description = $"{PackageType.Description(PackageType.eType.Sn)} № {serial} из другой серии"
+									description = $"{PackageType.Description(PackageType.eType.Packet)} № {serial} из другой серии"
 								}, JsonRequestBehavior.AllowGet);
 							}
 						}
@@ -589,7 +589,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 							result = Json(new
 							{
 								success = false,
-								description = $"{PackageType.Description(PackageType.eType.Sn)} № {serial} имеет неподходящий статус '{PackageStatus.Description(dto.status)}'"
+								description = $"{PackageType.Description(PackageType.eType.Packet)} № {serial} имеет неподходящий статус '{PackageStatus.Description(dto.status)}'"
 							}, JsonRequestBehavior.AllowGet);
 						}
 					}
@@ -625,7 +625,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 						if (parent.child_amount <= 0)
 						{
 							parent.child_amount = 0;
-							parent.status = (int)PackageStatus.eStatus.Formed;
+							parent.status = (int)PackageStatus.eStatus.Empty;
 							UpdateParent(parent);
 						}
 						dto.status = (int)PackageStatus.eStatus.Printed;
@@ -677,7 +677,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 				if (bunch.child_amount < 0) bunch.child_amount = 0;
 				if (bunch.child_amount == 0)
 				{
-					bunch.status = (int)PackageStatus.eStatus.Formed;
+					bunch.status = (int)PackageStatus.eStatus.Empty;
 
 					if (bunch.parent_id != null)
 					{
@@ -691,7 +691,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 							if (box.child_amount <= 0)
 							{
 								box.child_amount = 0;
-								box.status = (int)PackageStatus.eStatus.Formed;
+								box.status = (int)PackageStatus.eStatus.Empty;
 							}
 						}
 					}
@@ -714,7 +714,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 				// The columns are id, type text, serial, status text and status colour.
 				var data = wrappers.Select(c => new[] {
 					c.id.ToString(),
-					PackageType.Description(PackageType.eType.Sn),
+					PackageType.Description(PackageType.eType.Packet),
 					c.serial,
 					PackageStatus.Description(c.status),
 					PackageStatus.TableColor(c.status) });
@@ -809,7 +809,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 		{
 			var result = true;
 			description = "";
-			var unpackEnabled = new List<int> { (int)PackageStatus.eStatus.InCase, (int)PackageStatus.eStatus.Printed };
+			var unpackEnabled = new List<int> { (int)PackageStatus.eStatus.Aggregated, (int)PackageStatus.eStatus.Printed };
 			if (unpackEnabled.Contains(dto.status))
 			{
 				// Распаковываем единичную агрегацию
@@ -824,7 +824,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 				}
 
 				dto.child_amount = 0;
-				dto.status = (int)PackageStatus.eStatus.Formed;
+				dto.status = (int)PackageStatus.eStatus.Empty;
 
 				description = $"Распаковка: {PackageType.Description(PackageType.eType.Wrapper)} № {dto.serial}";
 

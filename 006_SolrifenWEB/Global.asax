@@ -1,0 +1,1 @@
+<%@ Application Inherits="Solrifen.WEB.Demo.global_asax" Language="C#" %>
