@@ -2,6 +2,7 @@
 // database creation from the store model (InnoDB, utf8mb4).
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.Common;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
@@ -28,31 +29,63 @@ namespace EntityFramework.MySql
 
         // A database counts as existing once it holds tables, so an empty one made beforehand still gets the schema.
         protected override bool DbDatabaseExists(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
-            => Convert.ToInt64(OnServer(connection, commandTimeout, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = @db", c => c.ExecuteScalar())) > 0;
+        {
+            try
+            {
+                return Convert.ToInt64(Run(connection, commandTimeout, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE()", c => c.ExecuteScalar())) > 0;
+            }
+            catch (MySqlException e) when (UnknownDatabase(e))
+            {
+                return false;
+            }
+        }
 
         protected override void DbCreateDatabase(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
-            => OnServer(connection, commandTimeout, "CREATE DATABASE IF NOT EXISTS `{0}` CHARACTER SET utf8mb4; USE `{0}`; "
-                + DbCreateDatabaseScript(null, storeItemCollection), c => c.ExecuteNonQuery());
+        {
+            var script = DbCreateDatabaseScript(null, storeItemCollection);
+            try
+            {
+                Run(connection, commandTimeout, script, c => c.ExecuteNonQuery());
+            }
+            catch (MySqlException e) when (UnknownDatabase(e))
+            {
+                // A connection that never opened still carries its password, so the server can be reached without the database.
+                var builder = new MySqlConnectionStringBuilder(connection.ConnectionString);
+                var database = builder.Database;
+                builder.Database = "";
+                using (var server = new MySqlConnection(builder.ConnectionString))
+                    Run(server, commandTimeout, $"CREATE DATABASE `{database}` CHARACTER SET utf8mb4; USE `{database}`; {script}", c => c.ExecuteNonQuery());
+            }
+        }
 
         protected override void DbDeleteDatabase(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
-            => OnServer(connection, commandTimeout, "DROP DATABASE IF EXISTS `{0}`", c => c.ExecuteNonQuery());
+            => Run(connection, commandTimeout, "DROP DATABASE `" + connection.Database + "`", c => c.ExecuteNonQuery());
 
         protected override string DbCreateDatabaseScript(string providerManifestToken, StoreItemCollection storeItemCollection)
-            => string.Concat(Ddl(storeItemCollection.GetItems<EntityContainer>().Single()).Select(s => s.Replace("{", "{{").Replace("}", "}}") + ";\n"));
+            => string.Concat(Ddl(storeItemCollection.GetItems<EntityContainer>().Single()).Select(s => s + ";\n"));
 
-        // Runs sql ({0} is the database name, @db its value) on the server of connection, outside that database.
-        private static object OnServer(DbConnection connection, int? commandTimeout, string sql, Func<MySqlCommand, object> run)
+        // 1049, unknown database; on opening, MySql.Data reports it inside an authentication error.
+        private static bool UnknownDatabase(MySqlException e) => e.Number == 1049 || (e.InnerException as MySqlException)?.Number == 1049;
+
+        // Runs sql on connection, opening and closing it if it was closed.
+        private static object Run(DbConnection connection, int? commandTimeout, string sql, Func<DbCommand, object> run)
         {
-            var builder = new MySqlConnectionStringBuilder(connection.ConnectionString);
-            var database = builder.Database;
-            builder.Database = "";
-            using (var server = new MySqlConnection(builder.ConnectionString))
-            using (var command = new MySqlCommand(string.Format(sql, database), server))
+            var open = connection.State != ConnectionState.Open;
+            using (var command = connection.CreateCommand())
             {
-                command.Parameters.AddWithValue("@db", database);
+                command.CommandText = sql;
                 command.CommandTimeout = commandTimeout ?? command.CommandTimeout;
-                server.Open();
-                return run(command);
+                if (open)
+                    connection.Open();
+                try
+                {
+                    return run(command);
+                }
+                finally
+                {
+                    if (open)
+                        connection.Close();
+                }
             }
         }
 
