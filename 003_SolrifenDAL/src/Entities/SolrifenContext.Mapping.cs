@@ -38,8 +38,8 @@ namespace Solrifen.DAL.Entities
             modelBuilder.Entity<warehouse_move_destruction>().HasRequired(x => x.warehouse).WithOptional(x => x.warehouse_move_destruction);
             modelBuilder.Entity<warehouse_return>().HasRequired(x => x.warehouse).WithOptional(x => x.warehouse_return);
 
-            // An order and its batch are made apart, each with its own key; the order keeps the link.
-            modelBuilder.Entity<production>().HasOptional(x => x.batch).WithOptionalDependent(x => x.production).Map(m => m.MapKey("batch_id"));
+            // A batch shares the key of its order (batch_id = production.id).
+            modelBuilder.Entity<batch>().HasRequired(x => x.production).WithOptional(x => x.batch);
 
             // Foreign keys named neither <table>_<key> nor after the key itself.
             modelBuilder.Entity<fns_user>().HasOptional(x => x.user).WithMany(x => x.fns_user).HasForeignKey(x => x.owner_id);
