@@ -172,9 +172,9 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 
         private void LoadProduction(CaseDTO dto, CaseViewModel model)
         {
-            // The production record is looked up by the case's batch_id. If no record is found, no
+            // The production record is looked up by the case's production_id. If no record is found, no
             // link is added.
-            ProductionDTO prod = GetProductionByID(dto.batch_id);
+            ProductionDTO prod = GetProductionByID(dto.production_id);
             if (prod != null)
             {
                 model.linkedTables.Add(new LinkedTableViewModel()
@@ -957,7 +957,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 CaseDTO dto = GetCaseByID(id);
                 if (dto != null)
                 {
-                    ProductionDTO batch = GetProductionByID(dto.batch_id);
+                    ProductionDTO batch = GetProductionByID(dto.production_id);
                     batch.case_ok -= 1;
                     if (batch.case_ok < 0)
                     {

@@ -107,7 +107,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             {                
                 if (addedItems != null && addedItems.Count > 0)
                 {
-                    GetCaseByIDs(addedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty).ToList().ForEach(x => {
+                    GetCaseByIDs(addedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Printed).ToList().ForEach(x => {
                         AddChild(pallet, x); });
                     if (pallet.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty && pallet.child_amount > 0)
                     {
@@ -141,7 +141,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             {
                 if (addedItems != null && addedItems.Count > 0)
                 {
-                    GetCaseByIDs(addedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty).ToList().ForEach(x => {
+                    GetCaseByIDs(addedItems).Where(x => x.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Printed).ToList().ForEach(x => {
                         AddChild(pallet, x); });
                     if (pallet.status == (byte)Solrifen.BLL.Logic.PackageStatus.eStatus.Empty && pallet.child_amount > 0)
                     {
@@ -168,7 +168,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 PalletDTO dto = GetPalletByID(id);
                 if (dto != null)
                 {
-                    ProductionDTO batch = GetProductionByID(dto.batch_id);
+                    ProductionDTO batch = GetProductionByID(dto.production_id);
                     batch.pallet_ok = batch.pallet_ok - 1;
                     if (batch.pallet_ok < 0)
                         batch.pallet_ok = 0;
@@ -284,7 +284,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 
         private void LoadProduction(PalletDTO pallet, PalletViewModel model)
         {
-            ProductionDTO dto = GetProductionByID(pallet.batch_id);
+            ProductionDTO dto = GetProductionByID(pallet.production_id);
             if (dto != null)
             {
                 model.linkedTables.Add(new LinkedTableViewModel

@@ -301,8 +301,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 
 		private void LoadProduction(WrapperDTO dto, WrapperViewModel model)
 		{
-			// The production is looked up by the wrapper's batch_id.
-			var production = GetProductionByID(dto.batch_id);
+			// The production is looked up by the wrapper's production_id.
+			var production = GetProductionByID(dto.production_id);
 			if (production != null)
 			{
 				model.linkedTables.Add(new LinkedTableViewModel
@@ -412,7 +412,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 				var wrapperDto = GetWrapperByID(id);
 				if (wrapperDto != null)
 				{
-					var batchDto = GetProductionByID(wrapperDto.batch_id);
+					var batchDto = GetProductionByID(wrapperDto.production_id);
 					// The production's wrapper_ok counter is lowered for the deleted wrapper and
 					// clamped at zero.
 					batchDto.wrapper_ok = batchDto.wrapper_ok - 1;

@@ -1,0 +1,2 @@
+// Case card: a package to put in, checked by its scanned serial (AddChildAjax).
+card.addChild();

@@ -1,0 +1,2 @@
+// Case list: the printed-only list (GetPrintedOnlyAjax), of the page's batch when there is one.
+solrifenPrintedOnly();

@@ -1,0 +1,2 @@
+// Case list: a new package in the batch typed, made by the line service (CreateAjax).
+solrifenPackageCreate();
