@@ -24,7 +24,7 @@ namespace Solrifen.BLL.Logic {
             MoveDestruction = 10, //на уничтожении
             Return = 11, //возврат получателем
             Destruction = 12, //Фактическое уничтожение
-            Ok = Printed, // the simulated line's finished package
+            Ok = 13,
         }
 
         /// <summary>
