@@ -3,7 +3,8 @@
  * solrifenTable(table, url, options) -> { reload: function() }
  *   Fills the <tbody> of <table> `table` (element or id) from an action answering
  *   {draw, recordsTotal, recordsFiltered, data: [[cell, ...], ...]} (legacy sEcho/iTotalDisplayRecords/aaData too).
- *   Sends draw (and sEcho), start, length, order[0][column], order[0][dir] and the named fields of the <form>
+ *   Sends draw (and sEcho), start, length, order[0].column, order[0].dir (names MVC binds to TableParams from a
+ *   query or a form) and the named fields of the <form>
  *   options.filters (element or id; its submit reloads from the first page).
  *   options: method "GET" (default) or "POST"; length (10); column (0) and dir ("desc") of the first sort;
  *   row(cells, tr) -> array of cell HTML (default: the cells as text). A click on a <th> sorts by it;
@@ -34,7 +35,7 @@ function solrifenTable(table, url, options) {
     var s = { draw: 0, start: 0, length: o.length || 10, column: o.column || 0, dir: o.dir || "desc", total: 0 };
     var pager = t.parentNode.insertBefore(document.createElement("div"), t.nextSibling);
     function load() {
-        var p = { draw: ++s.draw, sEcho: s.draw, start: s.start, length: s.length, "order[0][column]": s.column, "order[0][dir]": s.dir };
+        var p = { draw: ++s.draw, sEcho: s.draw, start: s.start, length: s.length, "order[0].column": s.column, "order[0].dir": s.dir };
         if (f) [].forEach.call(f.elements, function (e) {
             var opt = e.options && e.options[e.selectedIndex]; // an option without value ("<Любой>") sends nothing
             if (e.name && e.value !== "" && !(opt && !opt.hasAttribute("value")) && (e.type != "checkbox" || e.checked)) p[e.name] = e.value;

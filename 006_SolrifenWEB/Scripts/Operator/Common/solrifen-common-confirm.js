@@ -5,7 +5,7 @@ function solrifenKey(r, k) { return r == null ? null : r[k] !== undefined ? r[k]
 function solrifenOk(r) { return !!(r && (r.success || r.Result)); }
 
 // Table `table` (data-url, data-view) with rows [date, batch, serial, GTIN or child amount, status, colour, id],
-// filtered by the form `filters`; the serial opens the card. POST: only a form post reads order[0][dir] into TableParams.
+// filtered by the form `filters`; the serial opens the card. POST: Sn/GetListAjax takes POST only.
 function solrifenPackageList(table, filters) {
     var t = document.getElementById(table), view = t.getAttribute("data-view");
     return solrifenTable(t, t.getAttribute("data-url"), { method: "POST", filters: filters, row: function (c) {
