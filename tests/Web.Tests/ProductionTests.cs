@@ -13,11 +13,11 @@ namespace Web.Tests
     {
         private const string Production = "/Operator/Production/";
 
-        /// <summary>Posts the order form; returns the response and the order's product name, unique per call.</summary>
-        private static (HttpResponseMessage Response, string Name) CreateOrder(Site site, string gtin = "04638798130506", string amount = "200")
+        /// <summary>Posts the order form (Create, or Edit of the order id); returns the response and the order's product name, unique per call.</summary>
+        private static (HttpResponseMessage Response, string Name) CreateOrder(Site site, string gtin = "04638798130506", string amount = "200", string id = null)
         {
             string name = "Тест " + Guid.NewGuid().ToString("N");
-            var res = site.Send(Production + "Create", "id", "0", "generate_order_name", "true", "order_type", "1",
+            var res = site.Send(Production + (id == null ? "Create" : "Edit/" + id), "id", id ?? "0", "generate_order_name", "true", "order_type", "1",
                 "product_gtin", gtin, "product_name", name, "product_shelf_life", "730", "sn_amount", amount,
                 "product_expiry_date", "12 2030", "batch_serial_length", "6", "alphabet", "0", "letters", "0",
                 "equipment_id", "1", "equipment_name", "Equipment", "article", "[Препарат №2]", "auto_stop", "false");
@@ -63,8 +63,12 @@ namespace Web.Tests
                 Assert.Contains("<option selected=\"selected\" value=\"[Препарат №2]\">", form);
                 Assert.Contains(order.Name, site.Page(Production + "View/" + id));
 
+                var edit = CreateOrder(site, amount: "175", id: id);
+                Site.Assert302(edit.Response, "/Operator/Production");
+                Assert.Contains("<span data-field=\"sn_amount\">175</span>", site.Page(Production + "View/" + id));
+
                 Assert.Equal("{}", site.Page(Production + "Delete", "id", id));
-                Assert.Null(FindOrder(site, order.Name));
+                Assert.Null(FindOrder(site, edit.Name));
             }
         }
 

@@ -402,6 +402,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                         if (user != null)
                         {
                             dto.user_id = user.user_id;
+                            UpdateProduction(dto);
                             res = RedirectToAction("Index");
 
                         }
