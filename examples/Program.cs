@@ -59,13 +59,15 @@ namespace Examples
             using (var uow = new EFUnitOfWork(Db))
             {
                 var id = new ProductionService(uow).Create(new ProductionDTO { user_id = userId, create_date = DateTime.Now, product_gtin = "04600000000001", product_name = "Example", sn_amount = 3 });
-                new BatchService(uow).Create(new BatchDTO { batch_id = id.Value, batch_serial = "B" + tag, user_id = userId, create_date = DateTime.Now });
+                var batches = new BatchService(uow);
+                batches.Create(new BatchDTO { batch_id = id.Value, batch_serial = "B" + tag, user_id = userId, create_date = DateTime.Now });
                 var pallet = new PalletService(uow).Create(new PalletDTO { serial = "P" + tag, batch_id = id.Value, production_id = id.Value, child_amount = 1, create_date = DateTime.Now });
                 var box = new CaseService(uow).Create(new CaseDTO { serial = "C" + tag, batch_id = id.Value, production_id = id.Value, parent_id = pallet, child_type = 1, child_amount = 1, create_date = DateTime.Now });
                 var wrapper = new WrapperService(uow).Create(new WrapperDTO { serial = "W" + tag, batch_id = id.Value, production_id = id.Value, parent_id = box, child_amount = 3, create_date = DateTime.Now });
+                var packs = new SnService(uow);
                 for (var i = 1; i <= 3; i++)
-                    new SnService(uow).Create(new SnDTO { serial = "S" + tag + i, batch_id = id.Value, parent_id = wrapper, date = DateTime.Now });
-                batch = (BatchDTO)new BatchService(uow).Get(id);
+                    packs.Create(new SnDTO { serial = "S" + tag + i, batch_id = id.Value, parent_id = wrapper, date = DateTime.Now });
+                batch = (BatchDTO)batches.Get(id);
             }
             var csv = Encoding.GetEncoding(1251).GetString(StatisticCollector.StatisticCollector.Instance.CollectToCsv(batch));
             Console.WriteLine("010: the batch's CSV begins\n" + string.Join("\n", csv.Split('\n').Take(8)));
