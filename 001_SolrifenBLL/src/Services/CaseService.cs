@@ -180,9 +180,9 @@ namespace Solrifen.BLL.Services
 
         public void CreateSeries(IEnumerable<AbstractDTO> lst)
         {
-            // A list whose runtime type is not IEnumerable of CaseDTO becomes null through the
-            // cast; unlike Create, no serial uniqueness check is made here.
-            Database.Cases.AddRange(mapper.Map<IEnumerable<CaseDTO>, List<DAL.Entities.@case>>(lst as IEnumerable<CaseDTO>));
+            // Each item is cast to CaseDTO; unlike Create, no serial uniqueness check is made
+            // here.
+            Database.Cases.AddRange(mapper.Map<IEnumerable<CaseDTO>, List<DAL.Entities.@case>>(lst?.Cast<CaseDTO>()));
             Database.Save();
         }
 
