@@ -184,7 +184,7 @@ namespace Solrifen.BLL.Services
         public void CreateSeries(IEnumerable<AbstractDTO> lst)
         {
             // No serial duplicate check is made here, unlike single Create.
-            Database.Pallets.AddRange(mapper.Map<IEnumerable<PalletDTO>, List<pallet>>(lst as IEnumerable<PalletDTO>));
+            Database.Pallets.AddRange(mapper.Map<IEnumerable<PalletDTO>, List<pallet>>(lst?.Cast<PalletDTO>()));
             Database.Save();
         }
 
