@@ -56,8 +56,15 @@ namespace Solrifen.BLL.Services
             // do not update password if empty
             if (!string.IsNullOrEmpty(userDto.password))
             {
-                // entity.membership must already exist here; a user without an account cannot
-                // receive a password through this method.
+                // A user without an account gets one here, created the same way as in CreateUser.
+                if (entity.membership == null)
+                {
+                    entity.membership = new membership()
+                    {
+                        create_date = DateTime.Now,
+                    };
+                }
+
                 entity.membership.password = Crypto.HashPassword(userDto.password);
             }
 
