@@ -248,7 +248,7 @@ namespace Solrifen.BLL.Services
         {
             // All records are inserted with a single Save and no per-serial duplicate check,
             // unlike Create.
-            Database.Wrappers.AddRange(mapper.Map<IEnumerable<WrapperDTO>, List<wrapper>>(lst as IEnumerable<WrapperDTO>));
+            Database.Wrappers.AddRange(mapper.Map<IEnumerable<WrapperDTO>, List<wrapper>>(lst?.Cast<WrapperDTO>()));
             Database.Save();
         }
 
