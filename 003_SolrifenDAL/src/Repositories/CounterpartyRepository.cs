@@ -80,8 +80,9 @@ namespace Solrifen.DAL.Repositories
 
         public IEnumerable<Entities.counterparty> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
         {
-            // This setting stays on the shared context after the call. Edits made later to tracked
-            // entities are then picked up by Save only if they go through Update.
+            // This setting is switched off only while the query runs and is then restored on the
+            // shared context, so later edits to tracked entities are still picked up by Save.
+            bool autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<Entities.counterparty> query = db.counterparty;
             // The filter must be a CounterpartyFilter. Any other type or null leaves f null, and
@@ -108,7 +109,9 @@ namespace Solrifen.DAL.Repositories
             // Paging is applied only inside a sort branch. If no sort flag is set, every matching
             // row is returned whatever the page size.
             query = ApplySortOrder(query, f, skip, pageSize);
-            return query.ToList();
+            List<Entities.counterparty> result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            return result;
         }
 
         /// <summary>
@@ -280,10 +283,11 @@ namespace Solrifen.DAL.Repositories
 
         /// <summary>
         /// Same filter and sort as the paged overload, but with no count and no paging. It has the
-        /// same null-filter precondition and leaves the same AutoDetectChangesEnabled side effect.
+        /// same null-filter precondition and restores AutoDetectChangesEnabled in the same way.
         /// </summary>
         public IEnumerable<Entities.counterparty> Find(IFilter filter)
         {
+            bool autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<Entities.counterparty> query = db.counterparty;
             CounterpartyFilter f = filter as CounterpartyFilter;
@@ -293,7 +297,9 @@ namespace Solrifen.DAL.Repositories
 #endregion
             query = ApplySortOrder(query, f);
 
-            return query.ToList();
+            List<Entities.counterparty> result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            return result;
         }
 
         public void Update(IFilter filter, IUpdateObject uo)
