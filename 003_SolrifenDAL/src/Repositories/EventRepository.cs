@@ -63,7 +63,8 @@ namespace Solrifen.DAL.Repositories
             EventFilter f = filter as EventFilter;
 
             // Fields take priority in this order: description, then source_type, then event_type,
-            // then date. The first one set decides the WHERE clause and later ones are ignored.
+            // then date. The first one set decides the WHERE clause and later ones are ignored,
+            // except that source_type together with a date deletes by both.
             // For example, description plus event_type deletes by description alone.
             if (!string.IsNullOrEmpty(f.description))
             {
@@ -78,19 +79,19 @@ namespace Solrifen.DAL.Repositories
             }
             else
             {
-                if (f.source_type.HasValue)
+                if (f.source_type.HasValue && string.IsNullOrEmpty(f.date))
                 {
                     db.@event.Where(s => (s.source_type == f.source_type.Value)).Delete();
                 }
-                else if (f.event_type.HasValue)
+                else if (f.event_type.HasValue && !f.source_type.HasValue)
                 {
                     db.@event.Where(s => (s.event_type == f.event_type.Value)).Delete();
                 }
                 else
                 {
-                    // The date is reached only when description, source_type and event_type are
-                    // all empty. That means the source_type and description checks nested inside
-                    // can never be true here.
+                    // The date is reached only when description is empty, and either source_type
+                    // is set with a date or source_type and event_type are both empty. That means
+                    // the description checks nested inside can never be true here.
                     if (!string.IsNullOrEmpty(f.date))
                     {
                         DateTime date = DateTime.MinValue;
