@@ -66,11 +66,15 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// Ignores the filter and always counts every row in fns_file.
+        /// Counts the rows matching the filter; a filter that is not an FnsFileFilter counts every
+        /// row in fns_file.
         /// </summary>
         public long Count(IFilter filter)
         {
-            return db.fns_file.Count();
+            var f = filter as FnsFileFilter;
+            if (f == null)
+                return db.fns_file.Count();
+            return ApplyFilter(db.fns_file, f).Count();
         }
 
         /// <summary>
