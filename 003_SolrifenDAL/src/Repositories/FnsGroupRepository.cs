@@ -70,8 +70,9 @@ namespace Solrifen.DAL.Repositories
 
         public IEnumerable<fns_group> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
         {
-            // Turns off change detection on the shared context and never turns it back on, which
-            // affects later saves through the same context.
+            // Turns off change detection on the shared context while querying and restores the
+            // previous setting afterwards.
+            var autoDetectChanges = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             var query = db.fns_group as IQueryable<fns_group>;
 
@@ -92,6 +93,7 @@ namespace Solrifen.DAL.Repositories
             query = ApplySortOrder(query, f, skip, pageSize);
 
             var result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetectChanges;
 
             return result;
         }
