@@ -120,6 +120,7 @@ namespace Solrifen.DAL.Repositories
 
         public IEnumerable<fns> Find(IFilter filter, out long count, int? skip = default(int?), int? pageSize = default(int?))
         {
+            var autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<fns> query = db.fns;
             var f = filter as FnsFilter;
@@ -143,11 +144,13 @@ namespace Solrifen.DAL.Repositories
             }
 
             // Newest first by id, so pages stay stable while rows are only appended.
-            return query
+            var result = query
                     .OrderByDescending(p => p.id)                        
                     .Skip(skip.Value)
                     .Take(pageSize.Value)
                     .ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            return result;
         }
         public void Update(IFilter filter, IUpdateObject uo)
         {
