@@ -68,8 +68,9 @@ namespace Solrifen.DAL.Repositories
 
         public IEnumerable<fns_user> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
         {
-            // Turns off change detection on the shared context and never turns it back on, which
-            // affects later saves through the same context.
+            // Turns off change detection on the shared context for this read and restores the
+            // previous setting afterwards.
+            var autoDetectChanges = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             var query = db.fns_user as IQueryable<fns_user>;
 
@@ -88,6 +89,7 @@ namespace Solrifen.DAL.Repositories
             query = ApplySortOrder(query, f, skip, pageSize);
 
             var result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetectChanges;
 
             return result;
         }
