@@ -46,6 +46,7 @@ namespace Solrifen.DAL.Repositories
 
         public IEnumerable<gtin2article> Find(IFilter filter, out long count, int? skip = default(int?), int? pageSize = default(int?))
         {
+            var detectChanges = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<gtin2article> query = db.gtin2article;
             var f = filter as Gtin2articleFilter;
@@ -73,11 +74,13 @@ namespace Solrifen.DAL.Repositories
                 skip = 0;
             }
 
-            return query
+            var result = query
                     .OrderByDescending(p => p.id)
                     .Skip(skip.Value)
                     .Take(pageSize.Value)
                     .ToList();
+            db.Configuration.AutoDetectChangesEnabled = detectChanges;
+            return result;
         }
 
         public gtin2article Get(int id)
@@ -91,11 +94,11 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// Count filters only by equipment_id and ignores gtin, so it can exceed the number Find
-        /// returns for a gtin-only filter.
+        /// Count filters by equipment_id, or by gtin when equipment_id is not set, as Find does.
         /// </summary>
         public long Count(IFilter filter = default(IFilter))
         {
+            var detectChanges = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             var p = default(System.Linq.Expressions.Expression<Func<gtin2article, bool >>);
             if (filter != null)
@@ -106,9 +109,15 @@ namespace Solrifen.DAL.Repositories
                 {
                     p = (x => x.equipment_id == f.equipment_id.Value);
                 }
+                else if (!String.IsNullOrEmpty(f.gtin))
+                {
+                    p = (x => x.gtin == f.gtin);
+                }
             }
 
-            return p != null ? db.gtin2article.Count(p) : db.gtin2article.Count();
+            long result = p != null ? db.gtin2article.Count(p) : db.gtin2article.Count();
+            db.Configuration.AutoDetectChangesEnabled = detectChanges;
+            return result;
         }
 
         public void Update(IFilter filter, IUpdateObject uo)
@@ -123,6 +132,7 @@ namespace Solrifen.DAL.Repositories
 
         public IEnumerable<gtin2article> Find(IFilter filter)
         {
+            var detectChanges = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<gtin2article> query = db.gtin2article;
             var f = filter as Gtin2articleFilter;
@@ -134,7 +144,9 @@ namespace Solrifen.DAL.Repositories
             {
                 query = db.gtin2article.Where(s => s.gtin == f.gtin);
             }
-            return query.ToList();
+            var result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = detectChanges;
+            return result;
         }
 
         public void Delete(IFilter filter)
