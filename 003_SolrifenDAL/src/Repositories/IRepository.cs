@@ -488,7 +488,7 @@ namespace Solrifen.DAL.Repositories
             }
             else if (f.status_list != null && f.status_list.Count() > 0)
             {
-                query = db.sn.Where(s => f.status_list.Contains((int)s.status));
+                q = query.Where(s => f.status_list.Contains((int)s.status));
             }
             // If no sort flag is set, the query comes back without Skip and Take, so every
             // matching row is returned.
