@@ -114,12 +114,14 @@ namespace Solrifen.DAL.Repositories
         /// </summary>
         public long Count(IFilter filter = null)
         {
-            // Change detection is switched off here and left off for the context.
+            // Change detection is switched off for the query and restored afterwards.
+            var autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<pallet> query = db.pallet;
             if (filter != null)
                 query = ApplyFilter(query, (filter as PalletFilter));
             var count = query.Count();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
             return count;
         }
 
@@ -349,8 +351,9 @@ namespace Solrifen.DAL.Repositories
         /// </summary>
         public IEnumerable<pallet> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
         {
-            // Change detection is switched off here and left off for the context; f must be a
+            // Change detection is switched off for the query and restored afterwards; f must be a
             // PalletFilter.
+            var autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<pallet> query = db.pallet;
             PalletFilter f = (filter as PalletFilter);
@@ -374,7 +377,9 @@ namespace Solrifen.DAL.Repositories
             // filtered query is returned and skip and pageSize have no effect.
             query = ApplySortOrder(query, f, skip, pageSize);
 
-            return query.ToList();
+            var result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            return result;
         }
 
         /// <summary>
@@ -657,12 +662,15 @@ namespace Solrifen.DAL.Repositories
         public IEnumerable<pallet> Find(IFilter filter)
         {
             // Unlike the paged overload, this returns every match with no sorting or limit.
+            var autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<pallet> query = db.pallet;
             PalletFilter f = (filter as PalletFilter);
             query = ApplyFilter(query, f);
 
-            return query.ToList();
+            var result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            return result;
         }
 
         /// <summary>
