@@ -97,7 +97,13 @@ namespace Solrifen.DAL.Repositories
         public long Count(IFilter filter = null)
         {
             db.Configuration.AutoDetectChangesEnabled = false;
-            return db.printer.Count();
+            var pf = filter as PrinterFilter;
+            IQueryable<printer> p = db.printer;
+            if (pf != null && !string.IsNullOrEmpty(pf.Ip))
+            {
+                p = db.printer.Where(s => s.ip == pf.Ip);
+            }
+            return p.Count();
         }
 
         public void Update(IFilter filter, IUpdateObject uo)
