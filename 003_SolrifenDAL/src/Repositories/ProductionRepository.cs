@@ -82,11 +82,13 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// The filter is ignored; this always counts every production row.
+        /// Counts the rows matching the filter; a filter that is not a ProductionFilter counts
+        /// every production row.
         /// </summary>
         public long Count(IFilter filter)
         {
-            return db.production.Count();
+            var f = filter as ProductionFilter;
+            return f == null ? db.production.Count() : ApplyFilter(db.production, f).Count();
         }
 
         /// <summary>
@@ -97,9 +99,9 @@ namespace Solrifen.DAL.Repositories
         /// </summary>
         public IEnumerable<production> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
         {
-            // Change detection is switched off on the shared context and never switched back on,
-            // so later saves through the same context must not rely on automatic change detection.
-            db.Configuration.AutoDetectChangesEnabled = false;
+            // Change detection is switched off on the shared context while the rows are loaded and
+            // restored to its previous setting afterwards.
+            bool autoDetect = db.Configuration.AutoDetectChangesEnabled;
 
             IQueryable<production> query = db.production;
 
@@ -124,11 +126,18 @@ namespace Solrifen.DAL.Repositories
                 skip = 0;
             }
 
-            // Paging is applied only inside a sort branch. If no sort_by flag is true, the whole
-            // filtered set is returned and skip and pageSize have no effect.
+            // If no sort_by flag is true, the page is taken in id order.
             query = this.ApplySortOrder(query, f, skip, pageSize);
 
-            return query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = false;
+            try
+            {
+                return query.ToList();
+            }
+            finally
+            {
+                db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            }
         }
 
         /// <summary>
@@ -278,12 +287,10 @@ namespace Solrifen.DAL.Repositories
             {
                 if (!string.IsNullOrEmpty(f.product_gtin))
                 {
-                    // Without a status, the GTIN is matched through the batch's production rather
-                    // than this row's own product_gtin, so runs with no batch do not match.
                     q = db.production.Where(s => s.create_date.Year == date.Year
                     && s.create_date.Month == date.Month
                     && s.create_date.Day == date.Day
-                    && s.batch.production.product_gtin.Contains(f.product_gtin));
+                    && s.product_gtin.Contains(f.product_gtin));
                 }
                 else if (!string.IsNullOrEmpty(f.product_name))
                 {
@@ -587,7 +594,11 @@ namespace Solrifen.DAL.Repositories
                 }
             }
             // When no flag is true the query is left unordered, and its row order is whatever the
-            // database returns.
+            // database returns; a paged request is then ordered by id so that a page can be taken.
+            if (q == query && skip != null && pageSize != null)
+            {
+                q = query.OrderBy(p => p.id).Skip((int)skip).Take((int)pageSize);
+            }
             return q;
         }
 
@@ -597,7 +608,7 @@ namespace Solrifen.DAL.Repositories
         /// </summary>
         public IEnumerable<production> Find(IFilter filter)
         {
-            db.Configuration.AutoDetectChangesEnabled = false;
+            bool autoDetect = db.Configuration.AutoDetectChangesEnabled;
 
             IQueryable<production> query = db.production;
 
@@ -608,7 +619,15 @@ namespace Solrifen.DAL.Repositories
 
             query = this.ApplySortOrder(query, f);
 
-            return query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = false;
+            try
+            {
+                return query.ToList();
+            }
+            finally
+            {
+                db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            }
         }
 
         public void Update(IFilter filter, IUpdateObject uo)
