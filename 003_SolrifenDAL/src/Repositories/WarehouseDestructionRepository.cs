@@ -85,7 +85,7 @@ namespace Solrifen.DAL.Repositories
                 skip = 0;
 
             // Skip and Take are applied only inside the sort helpers. If no sort flag is set, the
-            // query stays unordered and the whole filtered set is returned.
+            // page is ordered by id.
             query = ApplySortOrder(query, f, skip, pageSize);
 
             return query.ToList();
@@ -213,7 +213,8 @@ namespace Solrifen.DAL.Repositories
             IQueryable<warehouse_destruction> q = query;
 
             // Only the first set flag is used, in this priority: date, id, status, document
-            // number. If none is set, the query is returned unordered.
+            // number. If none is set, a paged query is ordered by id and an unpaged query is
+            // returned unordered.
             if (f.sort_by_date)
             {
                 q = SortByDate(query, f, skip, pageSize);
@@ -229,6 +230,10 @@ namespace Solrifen.DAL.Repositories
             else if (f.sort_by_doc_number)
             {
                 q = SortByDocNumber(query, f, skip, pageSize);
+            }
+            else if (skip != null && pageSize != null)
+            {
+                q = SortById(query, f, skip, pageSize);
             }
 
             return q;
