@@ -47,8 +47,9 @@ namespace Solrifen.DAL.Repositories
 
         public IEnumerable<warehouse_move_destruction> Find(IFilter filter)
         {
-            // Change detection is switched off on the shared context and never switched back, so
-            // later work on the same context sees it off too.
+            // Change detection is switched off on the shared context for the query and switched
+            // back to its previous setting afterwards.
+            bool autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<warehouse_move_destruction> query = db.warehouse_move_destruction;
             WarehouseMoveDestructionFilter f = filter as WarehouseMoveDestructionFilter;
@@ -56,7 +57,9 @@ namespace Solrifen.DAL.Repositories
             // and the member access in ApplyFilter throws.
             query = ApplyFilter(query, f);
             query = ApplySortOrder(query, f);
-            return query.ToList();
+            List<warehouse_move_destruction> result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            return result;
         }
 
         /// <summary>
@@ -65,6 +68,7 @@ namespace Solrifen.DAL.Repositories
         /// </summary>
         public IEnumerable<warehouse_move_destruction> Find(IFilter filter, out long count, int? skip = default(int?), int? pageSize = default(int?))
         {
+            bool autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<warehouse_move_destruction> query = db.warehouse_move_destruction;
             WarehouseMoveDestructionFilter f = filter as WarehouseMoveDestructionFilter;
@@ -83,7 +87,9 @@ namespace Solrifen.DAL.Repositories
             // Paging is applied only inside a sort branch; with no sort flag set, skip and
             // pageSize are ignored and every match is returned.
             query = ApplySortOrder(query, f, skip, pageSize);
-            return query.ToList();
+            List<warehouse_move_destruction> result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            return result;
         }
 
         public warehouse_move_destruction Get(int id)
