@@ -52,7 +52,8 @@ namespace Solrifen.DAL.Repositories
         /// </summary>
         public IEnumerable<warehouse> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
         {
-            // This stays switched off on the shared context after the call returns.
+            // This is switched off during the call and restored on the shared context before it returns.
+            bool autoDetectChanges = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<warehouse> query = db.warehouse;
             WarehouseFilter f = filter as WarehouseFilter;
@@ -73,7 +74,9 @@ namespace Solrifen.DAL.Repositories
             // come back unordered.
             query = ApplySortOrder(query, f, skip, pageSize);
 
-            return query.ToList();
+            List<warehouse> result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetectChanges;
+            return result;
         }
 
         /// <summary>
@@ -198,6 +201,7 @@ namespace Solrifen.DAL.Repositories
         /// </summary>
         public IEnumerable<warehouse> Find(IFilter filter)
         {
+            bool autoDetectChanges = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             IQueryable<warehouse> query = db.warehouse;
             WarehouseFilter f = filter as WarehouseFilter;
@@ -206,7 +210,9 @@ namespace Solrifen.DAL.Repositories
 
             query = ApplySortOrder(query, f);
 
-            return query.ToList();
+            List<warehouse> result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetectChanges;
+            return result;
         }
 
         public void Update(IFilter filter, IUpdateObject uo)
