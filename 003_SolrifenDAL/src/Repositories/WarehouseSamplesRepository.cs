@@ -207,8 +207,10 @@ namespace Solrifen.DAL.Repositories
 						q = query.OrderByDescending(p => p.batch.batch_serial).Skip(skip.Value).Take(pageSize.Value);
 					else q = query.OrderByDescending(p => p.batch.batch_serial);
 			}
-			// With no sort flag set, the query is returned unordered and skip and pageSize are
-			// never applied, so paged Find then returns every match.
+			else if (skip != null && pageSize != null)
+				q = query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
+			// With no sort flag set, a paged query is ordered by id so skip and pageSize can be
+			// applied; an unpaged query is returned unordered.
 			return q;
         }
     }
