@@ -56,9 +56,9 @@ namespace Solrifen.DAL.Repositories
 
         public IEnumerable<warehouse_withdrawal> Find(IFilter filter)
         {
-            // Turns off change detection on the shared context for the rest of its life, not just
-            // this query, so later Update or Create callers on the same context rely on explicit
-            // state changes.
+            // Turns off change detection on the shared context for this query only; the previous
+            // setting is restored before returning.
+            var autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
             
             var query = db.warehouse_withdrawal as IQueryable<warehouse_withdrawal>;
@@ -69,11 +69,14 @@ namespace Solrifen.DAL.Repositories
             query = ApplyFilter(query, f);
             query = ApplySortOrder(query, f);
 
-            return query.ToList();
+            var result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            return result;
         }
 
         public IEnumerable<warehouse_withdrawal> Find(IFilter filter, out long count, int? skip = default(int?), int? pageSize = default(int?))
         {
+            var autoDetect = db.Configuration.AutoDetectChangesEnabled;
             db.Configuration.AutoDetectChangesEnabled = false;
 
             var query = db.warehouse_withdrawal as IQueryable<warehouse_withdrawal>;
@@ -95,10 +98,12 @@ namespace Solrifen.DAL.Repositories
                 skip = 0;
             }
 
-            // Paging is applied only inside a sort branch; with no sort flag set, the whole
-            // filtered set is returned despite pageSize.
+            // Paging is applied inside a sort branch; with no sort flag set, the page is taken
+            // in id order.
             query = ApplySortOrder(query, f, skip, pageSize);
-            return query.ToList();
+            var result = query.ToList();
+            db.Configuration.AutoDetectChangesEnabled = autoDetect;
+            return result;
         }
 
         public warehouse_withdrawal Get(int id)
@@ -233,8 +238,8 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// Only the first set sort flag applies; with none set, the query is returned unsorted and
-        /// unpaged.
+        /// Only the first set sort flag applies; with none set, a paged query is sorted by id and
+        /// an unpaged one is returned unsorted.
         /// </summary>
         private IQueryable<warehouse_withdrawal> ApplySortOrder(IQueryable<warehouse_withdrawal> query, WarehouseWithdrawalFilter f, int? skip = default(int?), int? pageSize = default(int?))
         {
@@ -255,6 +260,10 @@ namespace Solrifen.DAL.Repositories
             else if (f.sort_by_doc_number)
             {
                 q = SortByDocNumber(query, f, skip, pageSize);
+            }
+            else if (skip.HasValue && pageSize.HasValue)
+            {
+                q = SortById(query, f, skip, pageSize);
             }
 
             return q;
