@@ -85,6 +85,7 @@ namespace Solrifen.DAL.Repositories
 
 		public IEnumerable<wrapper> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)
 		{
+			var autoDetect = db.Configuration.AutoDetectChangesEnabled;
 			db.Configuration.AutoDetectChangesEnabled = false;
 
 			var query = db.wrapper as IQueryable<wrapper>;
@@ -111,7 +112,9 @@ namespace Solrifen.DAL.Repositories
 			// returned regardless of skip and pageSize.
 			query = ApplySortOrder(query, f, skip, pageSize);
 			
-			return query.ToList();
+			var result = query.ToList();
+			db.Configuration.AutoDetectChangesEnabled = autoDetect;
+			return result;
 		}
 
 		/// <summary>
@@ -556,6 +559,7 @@ namespace Solrifen.DAL.Repositories
 		/// </summary>
 		public IEnumerable<wrapper> Find(IFilter filter)
 		{
+			var autoDetect = db.Configuration.AutoDetectChangesEnabled;
 			db.Configuration.AutoDetectChangesEnabled = false;
 
 			var query = db.wrapper as IQueryable<wrapper>;
@@ -563,7 +567,9 @@ namespace Solrifen.DAL.Repositories
 
 			query = ApplyFilter(query, f);
 			
-			return query.ToList();
+			var result = query.ToList();
+			db.Configuration.AutoDetectChangesEnabled = autoDetect;
+			return result;
 		}
 
 		public wrapper Get(int id)
@@ -579,6 +585,7 @@ namespace Solrifen.DAL.Repositories
 
 		public long Count(IFilter filter = null)
 		{
+			var autoDetect = db.Configuration.AutoDetectChangesEnabled;
 			db.Configuration.AutoDetectChangesEnabled = false;
 
 			var query = db.wrapper as IQueryable<wrapper>;
@@ -588,7 +595,9 @@ namespace Solrifen.DAL.Repositories
 			{
 				query = ApplyFilter(query, filter as WrapperFilter);
 			}
-			return query.Count();
+			var total = query.Count();
+			db.Configuration.AutoDetectChangesEnabled = autoDetect;
+			return total;
 		}
 
 		/// <summary>
