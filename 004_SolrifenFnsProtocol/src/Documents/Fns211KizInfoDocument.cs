@@ -44,11 +44,10 @@ namespace Solrifen.Fns.Protocol.Documents {
         #region class SSCC_DOWN
 
         /// <summary>
-        /// tree is private and nothing shown sets or reads it, so only code inside SSCC_DOWN can
-        /// reach it.
+        /// tree is public, so the parsed answer can set it and callers can read it.
         /// </summary>
         public class SSCC_DOWN {
-            private Tree tree { get; set; }
+            public Tree tree { get; set; }
 
             /// <summary>
             /// The constructor starts both lists empty, so sgtin and sscc are non-null unless they
