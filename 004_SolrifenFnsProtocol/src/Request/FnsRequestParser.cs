@@ -1,3 +1,4 @@
+using System;
 using Solrifen.Fns.Protocol.Interface;
 using Solrifen.Log;
 using Newtonsoft.Json;
@@ -24,7 +25,8 @@ namespace Solrifen.Fns.Protocol.Request
                     // Parse errors are swallowed so that the second form can still be attempted.
                     try
                     {
-                        result = JsonConvert.DeserializeObject<FnsTokenRequest>(json);
+                        result = JsonConvert.DeserializeObject<FnsTokenRequest>(json,
+                            new JsonSerializerSettings { MissingMemberHandling = MissingMemberHandling.Error });
 
                     }
                     catch
@@ -32,8 +34,8 @@ namespace Solrifen.Fns.Protocol.Request
                         // ignored
                     }
 
-                    // Unknown JSON members are ignored by default, so the first form usually
-                    // succeeds and the non-resident branch is rarely reached.
+                    // Unknown JSON members make the first form fail, so a request carrying
+                    // password form members reaches the non-resident branch.
                     if (result != null)
                         break;
                     try
@@ -64,10 +66,11 @@ namespace Solrifen.Fns.Protocol.Request
                 case "rights/about":
                     result = JsonConvert.DeserializeObject<FnsRightsAboutRequest>(json);
                     break;
-                // Matches only the literal text "rights/{0}"; an address with a real group id
-                // falls through and returns null.
-                case "rights/{0}":
-                    result = JsonConvert.DeserializeObject<FnsRightsUpdateRequest>(json);
+                // Matches "rights/" followed by a group id alone, which the body does not carry.
+                case string groupUrl when groupUrl.StartsWith("rights/", StringComparison.Ordinal) && groupUrl.IndexOf('/', 7) < 0 && groupUrl != "rights/list":
+                    var update = JsonConvert.DeserializeObject<FnsRightsUpdateRequest>(json);
+                    update.group_id = groupUrl.Substring(7);
+                    result = update;
                     break;
             }
 
