@@ -174,7 +174,9 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             if (id != null)
             {
                 var dto = GetSnByID(id);
-                // If no pack has this id, the mapping and link loading below get a null DTO.
+                // If no pack has this id, the not-found response is returned.
+                if (dto == null)
+                    return res;
                 var model = _mapper.Map<SnViewModel>(dto);
                 LoadLinkedTables(dto, model);
                 // Each linked table is sent as a three-element array in the order table, info,
