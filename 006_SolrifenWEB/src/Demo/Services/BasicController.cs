@@ -40,6 +40,10 @@ namespace Solrifen.WEB.Demo.Services
 
         private static bool running;
 
+        private static readonly object lineSyncObj = new object();
+
+        private static bool lineBusy;
+
         public static readonly SettingsDTO settingsDto = new SettingsDTO()
         {
             setting_id = 1,
@@ -419,10 +423,18 @@ namespace Solrifen.WEB.Demo.Services
                     {
                         UpdateProductionStatus(production, ProductionStatus.eStatus.Starting);
 
-                        // A new order waits here while another order holds the line in Run state,
-                        // so only one packing loop works on the shared queues at a time.
-                        while (!string.IsNullOrWhiteSpace(LoadedOrderName) && LoadedOrderStatus == (int) LineItems.StatusLineItem.Statuses.Run)
+                        // A new order waits here while another order holds the line, so only one
+                        // packing loop works on the shared queues at a time.
+                        while (true)
                         {
+                            lock (lineSyncObj)
+                            {
+                                if (!lineBusy && !(!string.IsNullOrWhiteSpace(LoadedOrderName) && LoadedOrderStatus == (int) LineItems.StatusLineItem.Statuses.Run))
+                                {
+                                    lineBusy = true;
+                                    break;
+                                }
+                            }
                             Thread.Sleep(1000);
                         }
 
@@ -816,6 +828,10 @@ namespace Solrifen.WEB.Demo.Services
                             // lets a waiting order take the line.
                             LoadedOrderName = string.Empty;
                             LoadedOrderStatus = (int)LineItems.StatusLineItem.Statuses.Idle;
+                            lock (lineSyncObj)
+                            {
+                                lineBusy = false;
+                            }
 
                         }) {IsBackground = true}.Start();
 
@@ -953,9 +969,8 @@ namespace Solrifen.WEB.Demo.Services
             {
                 if (filter.direction == "desc")
                 {
-                    // Collection stops once pageSize matches are found, before skip is applied
-                    // below.
-                    for (int k = productions.Count - 1; k >= 0 && result.Count < j; k--)
+                    // All matches are collected here, and skip and pageSize are applied below.
+                    for (int k = productions.Count - 1; k >= 0; k--)
                     {
                         ProductionDTO production = productions[k];
                         if (filter.status_list != null)
@@ -973,7 +988,7 @@ namespace Solrifen.WEB.Demo.Services
                 }
                 else
                 {
-                    for (int k = 0; k < productions.Count && result.Count < j; k++)
+                    for (int k = 0; k < productions.Count; k++)
                     {
                         ProductionDTO production = productions[k];
                         if (filter.status_list != null)
@@ -991,7 +1006,7 @@ namespace Solrifen.WEB.Demo.Services
                 }
             }
 
-            // filteredCount counts the matches collected above, so it is at most pageSize.
+            // filteredCount counts all matches collected above, before paging.
             filteredCount = result.Count;
 
             var res = new List<ProductionDTO>();
