@@ -35,9 +35,9 @@ namespace Solrifen.WEB.Demo.Services
 
             try
             {
-                TcpClient client = new TcpClient(cmdHost, cmdPort);
-
-                NetworkStream stream = client.GetStream();
+                using (TcpClient client = new TcpClient(cmdHost, cmdPort))
+                using (NetworkStream stream = client.GetStream())
+                {
 
                 string strCmd = request.ToString();
 
@@ -74,6 +74,7 @@ namespace Solrifen.WEB.Demo.Services
 
                 // When the write or read threw, dataLen stays 0 and an empty string is parsed.
                 response = ResponseParser.Parse(encoding.GetString(data2, 0, dataLen));
+                }
             }
             catch (Exception ex)
             {
