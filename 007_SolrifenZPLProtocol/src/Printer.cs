@@ -113,11 +113,17 @@ namespace Solrifen.ZPL.Protocol
                 var writer = new System.IO.StreamWriter(stream);
                 writer.Write(command);
                 writer.Flush();
-                // A single Read is taken as the whole reply; a reply split across TCP segments
-                // arrives truncated, which can make ParseStatus fail on its fixed offsets.
+                // A reply that starts with STX is read until its ETX arrives, so a reply split
+                // across TCP segments is joined; any other reply is taken from a single Read.
                 var data = new byte[client.ReceiveBufferSize];
-                var bytes = stream.Read(data, 0, data.Length);
-                response = Encoding.ASCII.GetString(data, 0, bytes);
+                var received = new List<byte>();
+                int bytes;
+                do
+                {
+                    bytes = stream.Read(data, 0, data.Length);
+                    for (var i = 0; i < bytes; i++) received.Add(data[i]);
+                } while (bytes > 0 && received[0] == 0x02 && !received.Contains(0x03));
+                response = Encoding.ASCII.GetString(received.ToArray());
                 writer.Close();
                 client.Close();
                 res = true;
