@@ -138,8 +138,9 @@ namespace Solrifen.ZPL.Protocol.Types
                         case "Image":    item = new PrintableImage(xmlItem);    break;
                     }
                     
-                    // An element with any other name still adds an entry here, holding null.
-                    this.items.Add(item);
+                    // An element with any other name is skipped and adds no entry.
+                    if (item != null)
+                        this.items.Add(item);
                 }
             }
             catch (Exception) {}
