@@ -29,9 +29,10 @@ namespace Solrifen.ZPL.Protocol.Types
         [DataMember]
         public int? barWidth { get; set; }
         /// <summary>
-        /// Has no DataMember attribute, so DataContract serialization neither writes nor reads this
+        /// Has a DataMember attribute, so DataContract serialization both writes and reads this
         /// value.
         /// </summary>
+        [DataMember]
         public int? codeHeight { get; set; }
         [DataMember]
         public int? size { get; set; }
