@@ -45,10 +45,17 @@ namespace Solrifen.ZPL.Protocol.Types
                     else
                     {
                         // Exactly two words: first two letters of the first word plus the first
-                        // letter of the second, e.g. "Arial Black" gives "ARB". Throws if the
-                        // first word is shorter than two characters or only one word remains after
-                        // splitting.
-                        builder.AppendFormat("{0}{1}", words[0].Substring(0, 2), words[1][0]);
+                        // letter of the second, e.g. "Arial Black" gives "ARB". A shorter first
+                        // word is used whole; if only one word remains after splitting, its first
+                        // three characters are used.
+                        if (words.Length > 1)
+                        {
+                            builder.AppendFormat("{0}{1}", words[0].Substring(0, Math.Min(2, words[0].Length)), words[1][0]);
+                        }
+                        else if (words.Length == 1)
+                        {
+                            builder.Append(words[0].Substring(0, Math.Min(3, words[0].Length)));
+                        }
                     }
                 }
                 else
