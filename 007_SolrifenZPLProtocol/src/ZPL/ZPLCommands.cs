@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Linq;
 using Solrifen.ZPL.Protocol.Enums;
 
 namespace Solrifen.ZPL.Protocol.ZPL
@@ -44,7 +46,9 @@ namespace Solrifen.ZPL.Protocol.ZPL
 
         public static string Comment(string text)
         {
-            return $"^FX {text}";
+            // A caret or tilde would end the comment and start a command, so they and control
+            // characters are left out of the comment text.
+            return $"^FX {new string(text.Where(c => c != '^' && c != '~' && !char.IsControl(c)).ToArray())}";
         }
 
         public static string DataMatrixBarCode(Orientation orientation = Orientation.N, int height = 10, int quality = 0)
@@ -60,9 +64,9 @@ namespace Solrifen.ZPL.Protocol.ZPL
             // Wide-to-narrow ratio limited to 2.0..3.0; anything else becomes 3.0.
             if (widthRatio < 2f || widthRatio > 3f)
                 widthRatio = 3f;
-            // The float is formatted with the current culture, so a comma-decimal culture would
-            // write 2,5 and shift the following parameters.
-            return $"^BY{width},{widthRatio},{height}";
+            // The float is formatted with the invariant culture so the decimal separator is always
+            // a dot and does not shift the following parameters.
+            return $"^BY{width},{widthRatio.ToString(CultureInfo.InvariantCulture)},{height}";
         }
 
         public static string DownloadGraphics(string path, int totalBytes, string rowBytes, string data)
