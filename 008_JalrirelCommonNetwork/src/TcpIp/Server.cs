@@ -44,8 +44,8 @@ namespace Jalrirel.Common.Network.TcpIp
         }
 
         /// <summary>
-        /// Start failures are swallowed, so the accept loop then throws on every iteration until
-        /// IsRunning turns false.
+        /// A start failure clears IsConnected and ends this thread, so InternalConnect retries on
+        /// its next pass.
         /// </summary>
         private void Listen()
         {
@@ -55,7 +55,8 @@ namespace Jalrirel.Common.Network.TcpIp
             }
             catch (Exception)
             {
-
+                this.IsConnected = false;
+                return;
             }
             while (this.IsRunning)
             {
@@ -86,9 +87,13 @@ namespace Jalrirel.Common.Network.TcpIp
                     int length;
                     try
                     {
-                        // A read error or closed stream ends this connection's loop; a return of
-                        // zero does not, so a closed peer keeps the loop spinning.
+                        // A read error, closed stream or a return of zero (peer closed) ends this
+                        // connection's loop.
                         length = stream.Read(buffer, 0, buffer.Length);
+                        if (length == 0)
+                        {
+                            break;
+                        }
                     }
                     catch (Exception)
                     {
@@ -145,8 +150,8 @@ namespace Jalrirel.Common.Network.TcpIp
         }
 
         /// <summary>
-        /// IsConnected only means a listener thread was started; it is never cleared here, so after
-        /// the first success this loop just sleeps in 10-second steps.
+        /// IsConnected only means a listener thread was started; it is cleared only when the listener
+        /// fails to start, so after a successful start this loop just sleeps in 10-second steps.
         /// </summary>
         private void InternalConnect()
         {
@@ -158,8 +163,8 @@ namespace Jalrirel.Common.Network.TcpIp
                     {
                         this.listener = new TcpListener(IPAddress.Parse(this.IP), this.Port);
                         this.thread = new Thread(Listen) { IsBackground = true };
-                        this.thread.Start();
                         this.IsConnected = true;
+                        this.thread.Start();
                     }
                     catch (Exception)
                     {
@@ -187,8 +192,11 @@ namespace Jalrirel.Common.Network.TcpIp
             {
                 this.tcpClient.Close();
             }
-            // The listener is dropped without Stop, so its port stays bound and the accept thread
-            // stays blocked.
+            // The listener is stopped, which frees its port and unblocks the accept thread.
+            if (this.listener != null)
+            {
+                this.listener.Stop();
+            }
             this.listener = null;
             this.IsConnected = false;
         }
