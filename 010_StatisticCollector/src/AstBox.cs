@@ -130,6 +130,10 @@ namespace StatisticCollector
                 if (propertyInfo != default(PropertyInfo))
                 {
                     string val = propertyInfo.GetValue(this)?.ToString() ?? "";
+                    if (_terms.ContainsKey(val))
+                    {
+                        val = _terms[val];
+                    }
                     // Values containing a digit become ="..." so a spreadsheet keeps serials and
                     // dates as text instead of parsing them as numbers.
                     if (val.Contains(';') || Regex.IsMatch(val, "[0-9]+"))
@@ -145,12 +149,6 @@ namespace StatisticCollector
                 // The separator is written even when this type lacks the property, so cells stay
                 // aligned with the shared header.
                 ret.Append(';');
-            }
-            // Plain substring replacement over the whole row, so a key such as "OK" also changes
-            // matching text inside "NOK" or inside serials; the order of keys decides the result.
-            foreach (string from in _terms.Keys)
-            {
-                ret.Replace(from, _terms[from]);
             }
             if (Collection == null) return ret.ToString();
             foreach (ICollectible ch in Collection)
