@@ -191,7 +191,7 @@ namespace StatisticCollector
             // the cost grows with nodes times rows.
             foreach (CaseDTO @case in
                 from CaseDTO item in caseService.GetAll() as IEnumerable<CaseDTO>
-                where item.parent_id == null && item.batch_id == destination.Id || item.parent_id == destination.Id && item.batch_id == destination.BatchId
+                where destination is stBatch && item.parent_id == null && item.batch_id == destination.Id || item.parent_id == destination.Id && item.batch_id == destination.BatchId
                 select item)
             {
                 stCase staCase = new stCase(@case);
@@ -210,7 +210,7 @@ namespace StatisticCollector
         {
             foreach (WrapperDTO wrapper in
                 from WrapperDTO wr in wrapperService.GetAll() as IEnumerable<WrapperDTO>
-                where wr.parent_id == null && wr.batch_id == destination.Id || wr.parent_id == destination.Id && wr.batch_id == destination.BatchId
+                where destination is stBatch && wr.parent_id == null && wr.batch_id == destination.Id || wr.parent_id == destination.Id && wr.batch_id == destination.BatchId
                 select wr)
             {
                 stWrapper staWrapper = new stWrapper(wrapper);
@@ -227,7 +227,7 @@ namespace StatisticCollector
         {
             foreach (SnDTO sn in
                 from SnDTO sn in snService.GetAll() as IEnumerable<SnDTO>
-                where sn.parent_id == null && sn.batch_id == destination.Id || sn.parent_id == destination.Id && sn.batch_id == destination.BatchId
+                where destination is stBatch && sn.parent_id == null && sn.batch_id == destination.Id || sn.parent_id == destination.Id && sn.batch_id == destination.BatchId
                 select sn)
             {
                 destination.Collection.Add(new stSn(sn));
