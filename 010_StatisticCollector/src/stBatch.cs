@@ -71,10 +71,9 @@ namespace StatisticCollector
                 )
                 {
                     string val = pi.GetValue(this)?.ToString() ?? "";
-                    // Doubles quotes in text already built, before this value is appended, so the
-                    // current value itself is never escaped.
-                    ret.Replace("\"", "\"\"");
-                    if (val.Contains(';'))
+                    // Doubles quotes in the current value before it is appended.
+                    val = val.Replace("\"", "\"\"");
+                    if (val.Contains(';') || val.Contains('"'))
                     {
                         ret.Append('"');
                         // Throws KeyNotFoundException for any property added here without a _terms
