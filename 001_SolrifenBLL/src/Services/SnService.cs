@@ -63,8 +63,7 @@ namespace Solrifen.BLL.Services
 
         public void CreateSeries(IEnumerable<AbstractDTO> lst)
         {
-            // The cast gives null when the elements are not SnDTO.
-            Database.Sns.AddRange(mapper.Map<IEnumerable<SnDTO>, List<sn>>(lst as IEnumerable<SnDTO>));
+            Database.Sns.AddRange(mapper.Map<IEnumerable<SnDTO>, List<sn>>(lst?.Cast<SnDTO>()));
             Database.Save();
         }
 
