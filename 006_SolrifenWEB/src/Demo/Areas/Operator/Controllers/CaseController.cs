@@ -136,6 +136,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
             if (id != null)
             {
                 CaseDTO dto = GetCaseByID(id);
+                if (dto == null)
+                    return result;
                 CaseViewModel model = mapper.Map<CaseViewModel>(dto);
                 // linkedTables is ignored by the mapper, and LoadParent and LoadProduction add to
                 // it. The pallet link comes before the production link in Tables.
