@@ -71,6 +71,10 @@ namespace StatisticCollector
                 )
                 {
                     string val = pi.GetValue(this)?.ToString() ?? "";
+                    if (_terms.ContainsKey(val))
+                    {
+                        val = _terms[val];
+                    }
                     // Doubles quotes in the current value before it is appended.
                     val = val.Replace("\"", "\"\"");
                     if (val.Contains(';') || val.Contains('"'))
@@ -104,16 +108,11 @@ namespace StatisticCollector
             att.Append(";;;;");
             foreach (string att_value in _attributes)
             {
-                att.Append(att_value);
+                att.Append(_terms.ContainsKey(att_value) ? _terms[att_value] : att_value);
                 att.Append(';');
             }
             att.AppendLine();
             ret.Append(att);
-            // Applied before the children are appended, because each child translates its own row.
-            foreach (string from in _terms.Keys)
-            {
-                ret.Replace(from, _terms[from]);
-            }
             if (Collection != null)
                 foreach (ICollectible ch in Collection)
                 {
