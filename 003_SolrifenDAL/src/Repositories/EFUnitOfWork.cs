@@ -302,12 +302,13 @@ namespace Solrifen.DAL.Repositories
 
         /// <summary>
         /// Commits every pending Create, Update and Delete from all repositories. A failure throws,
-        /// and the pending changes stay tracked in the context. If a Find call has turned
-        /// AutoDetectChangesEnabled off, direct edits to tracked entities that were not marked
-        /// through Update are not saved.
+        /// and the pending changes stay tracked in the context. Changes are detected first, so
+        /// direct edits to tracked entities are saved even after a Find has turned
+        /// AutoDetectChangesEnabled off.
         /// </summary>
         public void Save()
         {
+            db.ChangeTracker.DetectChanges();
             db.SaveChanges();
         }
 

@@ -35,8 +35,8 @@ namespace Solrifen.DAL.Repositories
 
         public IEnumerable<medicine> Find(IFilter filter)
         {
-            // Turning off change detection lasts for the context's lifetime, so later saves on
-            // this context rely on explicit entity states.
+            // Turning off change detection lasts for the context's lifetime; the unit of work's
+            // Save detects changes itself.
             db.Configuration.AutoDetectChangesEnabled = false;
 
             IQueryable<medicine> _medicines = db.medicine;
