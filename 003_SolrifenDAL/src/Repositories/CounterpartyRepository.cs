@@ -75,7 +75,8 @@ namespace Solrifen.DAL.Repositories
 
         public long Count(IFilter filter)
         {
-            return db.counterparty.Count();
+            var f = filter as CounterpartyFilter;
+            return f == null ? db.counterparty.Count() : ApplyFilter(db.counterparty, f).Count();
         }
 
         public IEnumerable<Entities.counterparty> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)

@@ -61,11 +61,13 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// The filter is ignored, so this always counts every group.
+        /// Counts the groups matching the filter; a filter that is not an FnsGroupFilter counts
+        /// every group.
         /// </summary>
         public long Count(IFilter filter)
         {
-            return db.fns_group.Count();
+            var f = filter as FnsGroupFilter;
+            return f == null ? db.fns_group.Count() : ApplyFilter(db.fns_group, f).Count();
         }
 
         public IEnumerable<fns_group> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)

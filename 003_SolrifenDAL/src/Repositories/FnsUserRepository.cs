@@ -59,11 +59,13 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// The filter is ignored, so this always counts every user.
+        /// Counts the users matching the filter; a filter that is not an FnsUserFilter counts
+        /// every user.
         /// </summary>
         public long Count(IFilter filter)
         {
-            return db.fns_user.Count();
+            var f = filter as FnsUserFilter;
+            return f == null ? db.fns_user.Count() : ApplyFilter(db.fns_user, f).Count();
         }
 
         public IEnumerable<fns_user> Find(IFilter filter, out long count, int? skip = null, int? pageSize = null)

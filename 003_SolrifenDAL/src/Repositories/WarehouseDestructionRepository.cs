@@ -22,8 +22,8 @@ namespace Solrifen.DAL.Repositories
 
         public long Count(IFilter filter = null)
         {
-            // Counts every row in the set; the filter argument is not used here.
-            return db.warehouse_destruction.Count();
+            var f = filter as WarehouseDestructionFilter;
+            return f == null ? db.warehouse_destruction.Count() : ApplyFilter(db.warehouse_destruction, f).Count();
         }
 
         public void Create(warehouse_destruction item)

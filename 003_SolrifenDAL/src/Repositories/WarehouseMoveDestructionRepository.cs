@@ -25,7 +25,8 @@ namespace Solrifen.DAL.Repositories
 
         public long Count(IFilter filter = null)
         {
-            return db.warehouse_move_destruction.Count();
+            var f = filter as WarehouseMoveDestructionFilter;
+            return f == null ? db.warehouse_move_destruction.Count() : ApplyFilter(db.warehouse_move_destruction, f).Count();
         }
 
         public void Create(warehouse_move_destruction item)

@@ -43,7 +43,8 @@ namespace Solrifen.DAL.Repositories
 
         public long Count(IFilter filter)
         {
-            return db.warehouse.Count();
+            var f = filter as WarehouseFilter;
+            return f == null ? db.warehouse.Count() : ApplyFilter(db.warehouse, f).Count();
         }
 
         /// <summary>

@@ -49,11 +49,13 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// Counts every sample in the table; the filter argument has no effect.
+        /// Counts the samples matching the filter; a filter that is not a WarehouseSamplesFilter
+        /// counts every sample in the table.
         /// </summary>
         public long Count(IFilter filter = null)
         {
-            return db.warehouse_samples.Count();
+            var f = filter as WarehouseSamplesFilter;
+            return f == null ? db.warehouse_samples.Count() : ApplyFilter(db.warehouse_samples, f).Count();
         }
 
 

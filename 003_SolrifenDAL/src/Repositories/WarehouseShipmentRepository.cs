@@ -49,7 +49,8 @@ namespace Solrifen.DAL.Repositories
 
         public long Count(IFilter filter = null)
         {
-            return db.warehouse_shipment.Count();
+            var f = filter as WarehouseShipmentFilter;
+            return f == null ? db.warehouse_shipment.Count() : ApplyFilter(db.warehouse_shipment, f).Count();
         }
 
         public void Create(warehouse_shipment item)

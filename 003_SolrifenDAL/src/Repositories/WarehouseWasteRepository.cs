@@ -48,7 +48,8 @@ namespace Solrifen.DAL.Repositories
 
         public long Count(IFilter filter = null)
         {
-            return db.warehouse_waste.Count();
+            var f = filter as WarehouseWasteFilter;
+            return f == null ? db.warehouse_waste.Count() : ApplyFilter(db.warehouse_waste, f).Count();
         }
 
         public void Create(warehouse_waste item)

@@ -26,11 +26,13 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// The filter argument is ignored, so this always counts every write-off row in the table.
+        /// Counts the write-off rows matching the filter; a filter that is not a
+        /// WarehouseWithdrawalFilter counts every row in the table.
         /// </summary>
         public long Count(IFilter filter = null)
         {
-            return db.warehouse_withdrawal.Count();
+            var f = filter as WarehouseWithdrawalFilter;
+            return f == null ? db.warehouse_withdrawal.Count() : ApplyFilter(db.warehouse_withdrawal, f).Count();
         }
 
         public void Create(warehouse_withdrawal item)
