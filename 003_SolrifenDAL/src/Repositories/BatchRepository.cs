@@ -276,8 +276,8 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// Paging is applied only inside a chosen sort branch; with no sort flag set the query is
-        /// returned unordered and unpaged, and skip and pageSize are then not read.
+        /// Paging is applied inside the chosen sort branch; with no sort flag set the page is taken
+        /// in id order.
         /// </summary>
         private IQueryable<batch> ApplySortOrder(IQueryable<batch> query, BatchFilter f, int? skip, int? pageSize)
         {
@@ -325,6 +325,8 @@ namespace Solrifen.DAL.Repositories
                 else
                     q = query.OrderByDescending(p => p.production.sn_amount).Skip(skip.Value).Take(pageSize.Value);
             }
+            else
+                q = query.OrderBy(p => p.batch_id).Skip(skip.Value).Take(pageSize.Value);
 	        return q;
         }
 

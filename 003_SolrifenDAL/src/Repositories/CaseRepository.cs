@@ -109,9 +109,8 @@ namespace Solrifen.DAL.Repositories
 			// first page is returned. Example: count 8, pageSize 10, skip 20 gives skip 0.
 			skip = (skip != null && skip > 0) && count > pageSize ? skip : 0;
 
-			// Skip and Take are applied only inside a sort branch, because Entity Framework
-			// requires an ordered query before Skip. With no sort flag set, the query comes back
-			// unpaged and every match is returned.
+			// Skip and Take are applied after ordering, because Entity Framework requires an
+			// ordered query before Skip. With no sort flag set, the page is taken in id order.
 			query = ApplySortOrder(query, f, skip, pageSize);
 
 			return query.ToList();
@@ -506,6 +505,10 @@ namespace Solrifen.DAL.Repositories
                 {
                     q = query.OrderByDescending(p => p.child_amount).Skip(skip.Value).Take(pageSize.Value);
                 }
+            }
+            else
+            {
+                q = query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
             }
 
             return q;

@@ -107,8 +107,8 @@ namespace Solrifen.DAL.Repositories
             if (count <= pageSize.Value || !skip.HasValue || skip.Value <= 0)
                 skip = 0; // без paging вообще
 
-            // Paging is applied only inside a sort branch. If no sort flag is set, every matching
-            // row is returned whatever the page size.
+            // Paging is applied inside a sort branch. If no sort flag is set, the page is taken in
+            // id order.
             query = ApplySortOrder(query, f, skip, pageSize);
             List<Entities.counterparty> result = query.ToList();
             db.Configuration.AutoDetectChangesEnabled = autoDetect;
@@ -276,6 +276,10 @@ namespace Solrifen.DAL.Repositories
                     else
                         sorted_query = query.OrderByDescending(p => p.form);
                 }
+            }
+            else if (skip.HasValue && pageSize.HasValue)
+            {
+                sorted_query = query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
             }
 
             return sorted_query;

@@ -231,8 +231,8 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// Only the first sort flag that is true applies. With no flag set, the input comes back
-        /// unsorted and unpaged, and skip and pageSize are ignored too. Any direction other than
+        /// Only the first sort flag that is true applies. With no flag set, a paged input is taken
+        /// in id order and an unpaged one comes back unsorted. Any direction other than
         /// "asc", including null, sorts descending.
         /// </summary>
         private IQueryable<@event> ApplySortOrder(IQueryable<@event> query, EventFilter f, int? skip = null, int? pageSize = null)
@@ -370,6 +370,10 @@ namespace Solrifen.DAL.Repositories
                     }
                 }
             }
+            else if (skip.HasValue && pageSize.HasValue)
+            {
+                result = query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
+            }
 
             return result;
         }
@@ -418,8 +422,8 @@ namespace Solrifen.DAL.Repositories
                 skip = 0;
             }
 
-            // Paging is applied only when a sort flag is set, because LINQ to Entities needs
-            // OrderBy before Skip. With no sort flag, every match comes back.
+            // Paging is applied after ordering, because LINQ to Entities needs OrderBy before Skip.
+            // With no sort flag, the page is taken in id order.
             query = ApplySortOrder(query, f, skip, pageSize);
 
             return query.ToList();

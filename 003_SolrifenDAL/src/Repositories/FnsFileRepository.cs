@@ -109,8 +109,8 @@ namespace Solrifen.DAL.Repositories
                 skip = 0;
             }
 
-            // Skip and Take are applied only inside a sort branch; with no sort flag set the whole
-            // filtered set is returned unpaged.
+            // Skip and Take are applied inside a sort branch; with no sort flag set the page is
+            // taken in id order.
             query = ApplySortOrder(query, f, skip, pageSize);
 
             return query.ToList() ;
@@ -190,8 +190,8 @@ namespace Solrifen.DAL.Repositories
 
 
         /// <summary>
-        /// Sort by status takes priority over sort by name. Paging is applied only when both skip
-        /// and pageSize have values, and only inside a sort branch.
+        /// Sort by status takes priority over sort by name, and with neither the page is taken in
+        /// id order. Paging is applied only when both skip and pageSize have values.
         /// </summary>
         private IQueryable<fns_file> ApplySortOrder(IQueryable<fns_file> query, FnsFileFilter f, int? skip = default(int?), int? pageSize = default(int?))
         {
@@ -252,6 +252,10 @@ namespace Solrifen.DAL.Repositories
                         }
                     }
                 }
+            }
+            else if (skip.HasValue && pageSize.HasValue)
+            {
+                q = query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
             }
 
 

@@ -106,11 +106,13 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// Returns the query unchanged, so skip and page size have no effect and all matching rows
-        /// are loaded.
+        /// Has no sort options: a paged query is taken in id order, and an unpaged one is returned
+        /// unchanged.
         /// </summary>
         private IQueryable<fns_group> ApplySortOrder(IQueryable<fns_group> query, FnsGroupFilter f, int? skip = null, int? pageSize = null)
         {
+            if (skip.HasValue && pageSize.HasValue)
+                return query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
             return query;
         }
 

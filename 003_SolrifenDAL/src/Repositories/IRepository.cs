@@ -488,10 +488,13 @@ namespace Solrifen.DAL.Repositories
             }
             else if (f.status_list != null && f.status_list.Count() > 0)
             {
-                q = query.Where(s => f.status_list.Contains((int)s.status));
+                q = query.Where(s => f.status_list.Contains((int)s.status)).OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
             }
-            // If no sort flag is set, the query comes back without Skip and Take, so every
-            // matching row is returned.
+            else
+            {
+                q = query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
+            }
+            // If no sort flag is set, the page is taken in id order.
             return q;
         }
 

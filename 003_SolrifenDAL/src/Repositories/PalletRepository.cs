@@ -373,8 +373,7 @@ namespace Solrifen.DAL.Repositories
             if (count <= pageSize || skip == null || skip <= 0)
                 skip = 0;
 
-            // Paging happens only when one of the sort flags is set; with no sort flag the whole
-            // filtered query is returned and skip and pageSize have no effect.
+            // Paging happens after sorting; with no sort flag the page is taken in id order.
             query = ApplySortOrder(query, f, skip, pageSize);
 
             var result = query.ToList();
@@ -656,6 +655,8 @@ namespace Solrifen.DAL.Repositories
                     q = query.OrderBy(p => p.child_amount).Skip(skip.Value).Take(pageSize.Value);
                 else
                     q = query.OrderByDescending(p => p.child_amount).Skip(skip.Value).Take(pageSize.Value);
+            else
+                q = query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
             return q;
         }
 

@@ -85,8 +85,8 @@ namespace Solrifen.DAL.Repositories
             // 8.
             if (count <= pageSize.Value || !skip.HasValue || skip.Value <= 0)
                 skip = 0;
-            // Paging is applied only inside a sort branch; with no sort flag set, skip and
-            // pageSize are ignored and every match is returned.
+            // Paging is applied inside a sort branch; with no sort flag set, the page is taken in
+            // id order.
             query = ApplySortOrder(query, f, skip, pageSize);
             List<warehouse_move_destruction> result = query.ToList();
             db.Configuration.AutoDetectChangesEnabled = autoDetect;
@@ -188,7 +188,8 @@ namespace Solrifen.DAL.Repositories
         {
             IQueryable<warehouse_move_destruction> q = query;
             // Only the first set sort flag is used, in order date, id, status, document number;
-            // with none set the order is left to the database.
+            // with none set a paged query is sorted by id and an unpaged one is left to the
+            // database.
             if (f.sort_by_date)
                 q = SortByDate(query, f, skip, pageSize);
             else if (f.sort_by_id)
@@ -197,6 +198,8 @@ namespace Solrifen.DAL.Repositories
                 q = SortByStatus(query, f, skip, pageSize);
             else if (f.sort_by_doc_number)
                 q = SortByDocNumber(query, f, skip,pageSize);
+            else if (skip != null && pageSize != null)
+                q = SortById(query, f, skip, pageSize);
             return q;
         }
 

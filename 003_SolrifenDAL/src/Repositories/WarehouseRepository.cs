@@ -71,8 +71,8 @@ namespace Solrifen.DAL.Repositories
             // page.
             if (count <= pageSize.Value || !skip.HasValue || skip.Value <= 0) skip = 0;
 
-            // Paging happens only inside the sort helpers, so with no sort flag set, all matches
-            // come back unordered.
+            // Paging happens only inside the sort helpers, so with no sort flag set, the page is
+            // taken in id order.
             query = ApplySortOrder(query, f, skip, pageSize);
 
             List<warehouse> result = query.ToList();
@@ -136,8 +136,8 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// The first set flag wins, in the order date, id, status, type. If none is set, the query
-        /// is returned unordered and unpaged.
+        /// The first set flag wins, in the order date, id, status, type. If none is set, a paged
+        /// query is sorted by id and an unpaged one is returned unordered.
         /// </summary>
         private IQueryable<warehouse> ApplySortOrder(IQueryable<warehouse> query, WarehouseFilter f, int? skip = null, int? pageSize = null)
         {
@@ -151,6 +151,8 @@ namespace Solrifen.DAL.Repositories
                 _query = SortByStatus(query, f, skip, pageSize);
             else if (f.sort_by_type)
                 _query = SortByType(query, f, skip, pageSize);
+            else if (skip != null && pageSize != null)
+                _query = SortById(query, f, skip, pageSize);
 
             return _query;
         }

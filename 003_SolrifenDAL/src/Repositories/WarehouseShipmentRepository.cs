@@ -221,6 +221,7 @@ namespace Solrifen.DAL.Repositories
             else if (f.sort_by_id) q = SortById(query, f, skip, pageSize);
             else if (f.sort_by_status) q = SortByStatus(query, f, skip, pageSize);
             else if (f.sort_by_doc_number) q = SortByDocNumber(query, f, skip, pageSize);
+            else if (skip != null && pageSize != null) q = SortById(query, f, skip, pageSize);
             return q;
         }
 

@@ -162,7 +162,7 @@ namespace Solrifen.DAL.Repositories
         {
             IQueryable<warehouse_waste> _query = query;
 
-            // Date is the only sort key. Without it, no ordering and no paging are applied.
+            // Date is the only sort key. Without it, a paged query is taken in id order.
             if (f.sort_by_date)
             {
                 // The parent warehouse date gives the order.
@@ -171,6 +171,8 @@ namespace Solrifen.DAL.Repositories
                 else
                     _query = (skip.HasValue && pageSize.HasValue) ? query.OrderByDescending(p => p.warehouse.date).Skip(skip.Value).Take(pageSize.Value) : query.OrderByDescending(p => p.warehouse.date);
             }
+            else if (skip.HasValue && pageSize.HasValue)
+                _query = query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
             return _query;
         }
     }

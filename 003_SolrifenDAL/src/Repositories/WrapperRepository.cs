@@ -108,8 +108,8 @@ namespace Solrifen.DAL.Repositories
 			if (count <= pageSize || skip == null || skip <= 0)
 				skip = 0;
 
-			// Paging happens only inside a sort branch, so with no sort flag set every match is
-			// returned regardless of skip and pageSize.
+			// Paging happens inside a sort branch, so with no sort flag set the page is taken in id
+			// order.
 			query = ApplySortOrder(query, f, skip, pageSize);
 			
 			var result = query.ToList();
@@ -549,6 +549,10 @@ namespace Solrifen.DAL.Repositories
 				{
 					q = query.OrderByDescending(p => p.child_amount).Skip((int)skip).Take((int)pageSize);
 				}
+			}
+			else
+			{
+				q = query.OrderBy(p => p.id).Skip((int)skip).Take((int)pageSize);
 			}
 
 			return q;
