@@ -81,7 +81,7 @@ namespace Data.Tests
                 var page = s.Find(filter, out var count, 1, 1).Cast<T>().ToList();
                 Assert.Equal(2, count);
                 Assert.Equal(key(a), key(page.Single()));
-                Assert.True(s.Count(filter) >= 2);
+                Assert.Equal(count, s.Count(filter));
                 change(got);
                 s.Update(got);
                 using (var s2 = svc(Uow()))

@@ -67,6 +67,8 @@ public class FnsProtocolTests
             new FnsAuthRequest { client_id = "c1", client_secret = "s1", user_id = "u1", auth_type = "SIGNED_CODE" },
             new FnsSendDocumentRequest { doc_type = 311, document = "PGRvY3VtZW50cy8+", sign = "c2ln", request_id = "q1" },
             new FnsRightsCreateGroupRequest { group_name = "ops", rights = new List<string> { "READ", "WRITE" } },
+            new FnsRightsUpdateRequest { group_id = "g7", group_change = new FnsGroupInfo { group_name = "ops2", rights = { "READ" } } },
+            new FnsTokenNonResidentRequest { code = "c1", password = "p1" },
         };
         foreach (var request in requests)
         {
@@ -74,6 +76,7 @@ public class FnsProtocolTests
             Assert.DoesNotContain("Url", json);
             var parsed = FnsRequestParser.Parse(request.Url, json);
             Assert.IsType(request.GetType(), parsed);
+            Assert.Equal(request.Url, parsed.Url);
             Assert.Equal(json, parsed.ToJson());
         }
         var response = new FnsGetDocumentsResponse { total = 1, documents = { new FnsDocument { request_id = "q1", document_id = "d1", date = Day, sender = "1", sys_id = "s", doc_type = 311, doc_status = "PROCESSED_DOCUMENT" } } };

@@ -35,6 +35,10 @@ public class NetworkTests
             server.SendResponse(Utilities.StringToBytes("ответ"));
             var buffer = new byte[64];
             Assert.Equal("ответ", Utilities.BytesToString(buffer.Take(stream.Read(buffer, 0, buffer.Length)).ToArray()));
+            server.Disconnect();
+            var again = new TcpListener(IPAddress.Loopback, port);
+            again.Start();
+            again.Stop();
         }
         finally
         {

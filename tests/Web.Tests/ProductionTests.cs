@@ -58,6 +58,10 @@ namespace Web.Tests
                 var row = FindOrder(site, order.Name, "&status=0&product_gtin=04638798130506");
                 Assert.Equal(new[] { "04638798130506", "200", "Equipment", "Новое" }, new[] { row[3], row[4], row[5], row[8] }.Select(c => (string)c));
                 string id = (string)row[0];
+                CreateOrder(site);
+                var second = site.Json(Production + "GetListAjax?draw=4&start=1&length=1&order%5B0%5D%5Bcolumn%5D=0&order%5B0%5D%5Bdir%5D=desc");
+                Assert.Single(second["data"]);
+                Assert.True((int)second["recordsFiltered"] > 1);
                 var form = site.Page(Production + "Edit/" + id);
                 Assert.Contains("value=\"" + order.Name + "\"", form);
                 Assert.Contains("<option selected=\"selected\" value=\"[Препарат №2]\">", form);
