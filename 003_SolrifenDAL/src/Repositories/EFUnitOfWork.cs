@@ -24,7 +24,7 @@ namespace Solrifen.DAL.Repositories
         private ErpRepository erpRepository;
         private MembershipRepository memRepository;
         private BatchRepository batchRepository;
-        private IRepository snRepository;
+        private SnRepository snRepository;
         private SettingsRepository settingsRepository;
         private WrapperRepository wrapperRepository;
         private CaseRepository caseRepository;
@@ -160,7 +160,7 @@ namespace Solrifen.DAL.Repositories
 
         public IRepository<sn> Sns
         {
-            get { return snRepository ?? (snRepository = new IRepository(db)); }
+            get { return snRepository ?? (snRepository = new SnRepository(db)); }
         }
 
         public IRepository<settings> Settings

@@ -17,7 +17,7 @@ namespace Solrifen.DAL.Repositories
     /// through EntityFramework.Extended, not through SaveChanges. Add, Remove and Update(sn) only
     /// stage changes on the shared context.
     /// </summary>
-    public class IRepository : Interfaces.IRepository<sn>
+    public class SnRepository : IRepository<sn>
     {
         private SolrifenContext db;
         private IMapper mapper;
@@ -26,7 +26,7 @@ namespace Solrifen.DAL.Repositories
         /// The context is injected and shared, so each AutoDetectChangesEnabled switch below stays
         /// in force for every later user of that context.
         /// </summary>
-        public IRepository(SolrifenContext context)
+        public SnRepository(SolrifenContext context)
         {
             db = context;
             // The map copies an SnUpdateObject onto an sn. It leaves the key, the batch link, the
