@@ -6,7 +6,7 @@ RUN=${SOLRIFEN_RUN:-/tmp/solrifen}
 DB_PORT=3307
 SITE_PORT=8080
 FCGI_PORT=9000
-SITE="$PWD/006_SolrifenWEB"
+SITE="$PWD/Solrifen.WEB"
 export MONO_IOMAP=all
 
 stop() {

@@ -38,7 +38,7 @@ namespace Examples
             // Logins and serials must be unique, so each run uses its own.
             var tag = DateTime.Now.ToString("yyyyMMddHHmmss");
 
-            // 001/003: a role through the unit of work, a user through UserService, the login validated.
+            // Solrifen.BLL and Solrifen.DAL: a role through the unit of work, a user through UserService, the login validated.
             var role = new role { role_name = "Оператор" };
             int userId;
             using (var uow = new EFUnitOfWork(Db))
@@ -50,11 +50,11 @@ namespace Examples
             {
                 users.CreateUser(new UserDTO { login = "user" + tag, password = "secret", role_id = role.role_id, active = true, last_name = "Example" });
                 userId = users.GetUserByLogin("user" + tag).user_id;
-                Console.WriteLine("001/003: role {0}, user {1}; login with the right password: {2}, with a wrong one: {3}",
+                Console.WriteLine("Solrifen.BLL and Solrifen.DAL: role {0}, user {1}; login with the right password: {2}, with a wrong one: {3}",
                     role.role_id, userId, users.ValidateUser("user" + tag, "secret"), users.ValidateUser("user" + tag, "wrong"));
             }
 
-            // 010: a batch (it shares its order's id) with a pallet, a case, a wrapper and three packs, as CSV.
+            // StatisticCollector: a batch (it shares its order's id) with a pallet, a case, a wrapper and three packs, as CSV.
             BatchDTO batch;
             using (var uow = new EFUnitOfWork(Db))
             {
@@ -70,31 +70,31 @@ namespace Examples
                 batch = (BatchDTO)batches.Get(id);
             }
             var csv = Encoding.GetEncoding(1251).GetString(StatisticCollector.StatisticCollector.Instance.CollectToCsv(batch));
-            Console.WriteLine("010: the batch's CSV begins\n" + string.Join("\n", csv.Split('\n').Take(8)));
+            Console.WriteLine("StatisticCollector: the batch's CSV begins\n" + string.Join("\n", csv.Split('\n').Take(8)));
 
-            // 004: the XML of a 311 document, and a reply parsed back to its type.
+            // Solrifen.Fns.Protocol: the XML of a 311 document, and a reply parsed back to its type.
             var document = new Fns311RegisterEndPackingDocument { subject_id = "1", operation_date = DateTime.Now, order_type = 1, series_number = "B" + tag, expiration_date = DateTime.Today.AddYears(2), gtin = "04600000000001", tnved_code = "3004", signs = { "S" + tag + 1 } };
             var reply = new Fns200PartialDocumentResponse { Operation = "register_end_packing", AcceptTime = DateTime.Now, Errors = { new FnsError("4", "Not found", "S" + tag + 1) } };
             var parsed = FnsDocumentResponseParser.Parse(reply.ToString());
-            Console.WriteLine("004: {0}\n     reply parsed as {1}, result {2}", document, parsed.GetType().Name, parsed.OperationResult);
+            Console.WriteLine("Solrifen.Fns.Protocol: {0}\n     reply parsed as {1}, result {2}", document, parsed.GetType().Name, parsed.OperationResult);
 
-            // 005: a request written to XML and read back; a response read from its XML.
+            // Solrifen.Protocol: a request written to XML and read back; a response read from its XML.
             var request = new StartProductionRequest { ProductionId = batch.batch_id };
             var readBack = (StartProductionRequest)RequestParser.Parse(request.ToString());
             var response = ResponseParser.Parse(new StartProductionResponse("1") { Result = true, Description = "started" }.ToString());
-            Console.WriteLine("005: {0}\n     read back as {1} of order {2}; response read as {3}", request, readBack.GetName(), readBack.ProductionId, response.GetName());
+            Console.WriteLine("Solrifen.Protocol: {0}\n     read back as {1} of order {2}; response read as {3}", request, readBack.GetName(), readBack.ProductionId, response.GetName());
 
-            // 007: a label printed to the printer stand-in, and what it received.
+            // Solrifen.ZPL.Protocol: a label printed to the printer stand-in, and what it received.
             var label = LabelData.Create(@"{""label"":{""id"":1,""name"":""Pack"",""labelPD"":203,""labelSizeX"":60,""labelSizeY"":40},""items"":[
                 {""type"":""datamatrix"",""left"":20,""top"":20,""useValue"":true,""textValue"":""0"",""text"":"""",""rotate"":0,""barcodeType"":""datamatrix"",""size"":5}]}");
             using (var printer = new ZplPrinter())
             {
                 var printed = Printer.Print("127.0.0.1", printer.Port, label, new CustomData { [CustomValue.GTIN] = "04600000000001" });
                 SpinWait.SpinUntil(() => printer.Received.Count == 2, 5000);
-                Console.WriteLine("007: printed {0}; the printer received {1}", printed, printer.Received.LastOrDefault());
+                Console.WriteLine("Solrifen.ZPL.Protocol: printed {0}; the printer received {1}", printed, printer.Received.LastOrDefault());
             }
 
-            // 008: the server on a free port of 127.0.0.1, one request from a client and its answer.
+            // Jalrirel.Common.Network: the server on a free port of 127.0.0.1, one request from a client and its answer.
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             var port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -110,7 +110,7 @@ namespace Examples
             SpinWait.SpinUntil(() => (received = server.GetRequest()) != null, 5000);
             server.SendResponse(Utilities.StringToBytes(RequestParser.Parse(Utilities.BytesToString(received)).GetResponse().ToString()));
             var buffer = new byte[4096];
-            Console.WriteLine("008: the server on port {0} got {1}\n     the client got {2}", port, Utilities.BytesToString(received), Utilities.BytesToString(buffer.Take(stream.Read(buffer, 0, buffer.Length)).ToArray()));
+            Console.WriteLine("Jalrirel.Common.Network: the server on port {0} got {1}\n     the client got {2}", port, Utilities.BytesToString(received), Utilities.BytesToString(buffer.Take(stream.Read(buffer, 0, buffer.Length)).ToArray()));
             client.Close();
             server.Disconnect();
         }

@@ -1,6 +1,6 @@
 // Stands in for the line service that commands the packing line: a TCP server on 127.0.0.1 (port from the
-// first argument, default 4382) that reads each request with 005's RequestParser and answers on the same
-// connection with the matching 005 response. AddPackage, StartProduction, InterruptProduction,
+// first argument, default 4382) that reads each request with Solrifen.Protocol's RequestParser and answers on the same
+// connection with the matching Solrifen.Protocol response. AddPackage, StartProduction, InterruptProduction,
 // ContinueProduction and CreatePackage succeed; each CreatePackage gets a new package id. Any other request
 // gets its empty response (Result false).
 using System;

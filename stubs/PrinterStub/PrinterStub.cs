@@ -1,4 +1,4 @@
-// Stands in for the ZPL label printer that 007's Printer talks to over raw TCP: answers ~HQES
+// Stands in for the ZPL label printer that Solrifen.ZPL.Protocol's Printer talks to over raw TCP: answers ~HQES
 // (host status) and ^HW (directory list), stores fonts sent with ~DU, deletes them on ^ID, and
 // keeps the text of every connection. Connections are served one after another, as a printer does.
 using System;

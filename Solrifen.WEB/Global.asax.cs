@@ -18,7 +18,7 @@ using Solrifen.WEB.Util;
 namespace Solrifen.WEB.Demo
 {
     /// <summary>
-    /// The site's application class. Global.asax inherits it, and the precompiled header (009) casts
+    /// The site's application class. Global.asax inherits it, and the precompiled header casts
     /// the application instance to it by this name.
     /// </summary>
     public class global_asax : HttpApplication
