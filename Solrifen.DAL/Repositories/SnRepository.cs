@@ -486,15 +486,14 @@ namespace Solrifen.DAL.Repositories
                     q = query.OrderByDescending(p => p.batch.batch_serial).Skip(skip.Value).Take(pageSize.Value);
                 }
             }
-            else if (f.status_list != null && f.status_list.Count() > 0)
-            {
-                q = query.Where(s => f.status_list.Contains((int)s.status)).OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
-            }
             else
             {
+                // If no sort flag is set, the page is taken in id order, of the statuses listed if
+                // any are.
+                if (f.status_list != null && f.status_list.Count() > 0)
+                    query = query.Where(s => f.status_list.Contains((int)s.status));
                 q = query.OrderBy(p => p.id).Skip(skip.Value).Take(pageSize.Value);
             }
-            // If no sort flag is set, the page is taken in id order.
             return q;
         }
 

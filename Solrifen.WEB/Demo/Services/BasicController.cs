@@ -429,7 +429,7 @@ namespace Solrifen.WEB.Demo.Services
                         {
                             lock (lineSyncObj)
                             {
-                                if (!lineBusy && !(!string.IsNullOrWhiteSpace(LoadedOrderName) && LoadedOrderStatus == (int) LineItems.StatusLineItem.Statuses.Run))
+                                if (!lineBusy)
                                 {
                                     lineBusy = true;
                                     break;
