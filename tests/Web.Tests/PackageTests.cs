@@ -154,8 +154,10 @@ namespace Web.Tests
             var before = children();
             string child = (string)before[0][0], serial = (string)before[0][2];
 
-            AssertAnswer(true, retrieveByParent ? site.Json(path + "RetrieveChildAjax", "id", id, "child_id", child) : site.Json(path + "RetrieveChildAjax", "id", child));
+            Func<JToken> retrieve = () => retrieveByParent ? site.Json(path + "RetrieveChildAjax", "id", id, "child_id", child) : site.Json(path + "RetrieveChildAjax", "id", child);
+            AssertAnswer(true, retrieve());
             Assert.Equal(before.Count() - 1, children().Count());
+            AssertAnswer(false, retrieve());
             var add = site.Json(path + "AddChildAjax", "id", id, "serial", serial);
             AssertAnswer(true, add);
             Assert.Equal(child, (string)Key(add, "item")["id"]);

@@ -66,6 +66,7 @@ namespace Web.Tests
                 Assert.Contains("value=\"" + order.Name + "\"", form);
                 Assert.Contains("<option selected=\"selected\" value=\"[Препарат №2]\">", form);
                 Assert.Contains(order.Name, site.Page(Production + "View/" + id));
+                Assert.Contains("Order_" + id + "_" + DateTime.Now.ToString("yyyy-MM-dd_"), form);
 
                 var edit = CreateOrder(site, amount: "175", id: id);
                 Site.Assert302(edit.Response, "/Operator/Production");
@@ -83,7 +84,9 @@ namespace Web.Tests
             {
                 var order = CreateOrder(site);
                 string id = (string)FindOrder(site, order.Name)[0];
-                Assert.True((bool)site.Json(Production + "StartOnlyAjax", "id", id)["result"]);
+                var start = site.Json(Production + "StartOnlyAjax", "id", id);
+                Assert.True((bool)start["result"]);
+                Assert.Equal(id, (string)start["data"][5]);
                 JToken item = null;
                 for (int i = 0; i < 60 && (item == null || (int)item["status"] != 3 || (int?)item["progress"] == null || (int)item["progress"] == 0); i++)
                 {
@@ -94,6 +97,9 @@ namespace Web.Tests
                 Assert.InRange((int)item["progress"], 1, 99);
                 var reload = site.Json(Production + "NeedReloadAjax?ids=" + id)["data"][0];
                 Assert.Equal(new[] { "3", (string)item["batch_serial"], id }, new[] { reload[1], reload[4], reload[5] }.Select(c => (string)c));
+
+                for (int i = 0; i < 60 && Row(site, "Case", (string)item["batch_serial"]) == null; i++)
+                    Thread.Sleep(1000);
 
                 var stop = site.Json(Production + "StopProductionAjax", "id", id);
                 Assert.True((bool)stop["result"]);
@@ -106,7 +112,21 @@ namespace Web.Tests
                 string csv = Export(site, "SaveToCsvAjax", batchId, ".csv", bytes => Encoding.GetEncoding(1251).GetString(bytes));
                 Assert.Contains("Серий номер серии:" + (string)item["batch_serial"], csv);
                 Assert.StartsWith("PK", Export(site, "SaveToXlsxAjax", batchId, ".xlsx", Encoding.ASCII.GetString));
+
+                // The order goes, its packages stay and can still be deleted.
+                Assert.Equal("{}", site.Page(Production + "Delete", "id", id));
+                foreach (var kind in new[] { "Wrapper", "Case" })
+                {
+                    var deleted = site.Json("/Operator/" + kind + "/DeleteAjax", "id", (string)Row(site, kind, (string)item["batch_serial"])[6]);
+                    Assert.True((bool)(deleted["Result"] ?? deleted["success"]), kind);
+                }
             }
+        }
+
+        /// <summary>The first package of the batch in a package list, or null.</summary>
+        private static JToken Row(Site site, string kind, string batch)
+        {
+            return site.Json("/Operator/" + kind + "/GetListAjax", "draw", "1", "start", "0", "length", "1000")["data"].FirstOrDefault(r => (string)r[1] == batch);
         }
 
         /// <summary>Runs an export action and downloads its file.</summary>

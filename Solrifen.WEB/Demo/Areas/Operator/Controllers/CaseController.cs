@@ -408,13 +408,14 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         /// Takes one packet out of the case. The packet goes back to productionControlled with no
         /// parent, and the case count goes down by one. When the count reaches zero or below, it is
         /// set to 0 and the case becomes Empty. Example: a case with 1 packet goes to 0 and Empty.
+        /// A packet that is not in this case, or no longer there, is refused.
         /// </summary>
         public ActionResult RetrievePackage(CaseDTO parent, int? id)
         {
             ActionResult result;
-            if (id != null)
+            SnDTO dto = GetSnByID(id);
+            if (dto != null && dto.parent_id == parent.id && dto.parent_type == (byte)PackageType.eType.Case)
             {
-                SnDTO dto = GetSnByID(id);
                 dto.status = (byte)PackageStatus.eStatus.Printed;
                 dto.parent_id = null;
                 dto.parent_type = null;
@@ -449,14 +450,14 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 
         /// <summary>
         /// Same as RetrievePackage for wrappers. Wrappers have no parent_type, so only parent_id is
-        /// cleared.
+        /// checked and cleared.
         /// </summary>
         public ActionResult RetrieveWrapper(CaseDTO parent, int? id)
         {
             ActionResult result;
-            if (id != null)
+            WrapperDTO dto = GetWrapperByID(id);
+            if (dto != null && dto.parent_id == parent.id)
             {
-                WrapperDTO dto = GetWrapperByID(id);
                 dto.status = (byte)PackageStatus.eStatus.Printed;
                 dto.parent_id = null;
                 parent.child_amount--;
@@ -943,8 +944,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
         }
 
         /// <summary>
-        /// Before the case is deleted, the batch's case_ok count goes down by one and is kept at 0
-        /// or above. The default reply is the failure message, which is used when there is no id or
+        /// Before the case is deleted, its order's case_ok count, while the order is there, goes
+        /// down by one and is kept at 0 or above. The default reply is the failure message, which is used when there is no id or
         /// no case.
         /// </summary>
         public ActionResult DeleteAjax(int? id)
@@ -960,10 +961,13 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 if (dto != null)
                 {
                     ProductionDTO batch = GetProductionByID(dto.production_id);
-                    batch.case_ok -= 1;
-                    if (batch.case_ok < 0)
+                    if (batch != null)
                     {
-                        batch.case_ok = 0;
+                        batch.case_ok -= 1;
+                        if (batch.case_ok < 0)
+                        {
+                            batch.case_ok = 0;
+                        }
                     }
                     DeleteCases((int)id);
                     result = Json(new

@@ -169,9 +169,12 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 if (dto != null)
                 {
                     ProductionDTO batch = GetProductionByID(dto.production_id);
-                    batch.pallet_ok = batch.pallet_ok - 1;
-                    if (batch.pallet_ok < 0)
-                        batch.pallet_ok = 0;
+                    if (batch != null)
+                    {
+                        batch.pallet_ok = batch.pallet_ok - 1;
+                        if (batch.pallet_ok < 0)
+                            batch.pallet_ok = 0;
+                    }
                     DeletePallet(id);
                     result = Json(new { Result = true }, JsonRequestBehavior.AllowGet);
                 }

@@ -79,7 +79,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                     .Ignore(r => r.from_erp_id)
                     .ForMember(d => d.error_type, opt => opt.MapFrom(src => Solrifen.BLL.Logic.ErrorType.Description(src.error_type)))
                     .ForMember(d => d.article, opt => opt.MapFrom(src => ArticleHelper.Decorate(src.article)))
-                    .ForMember(d => d.batch_create_date, opt => opt.MapFrom(src => src.batch_create_date.ToString("yyyy-dd-MM HH:mm:ss")))
+                    .ForMember(d => d.batch_create_date, opt => opt.MapFrom(src => src.batch_create_date.ToString("yyyy-MM-dd HH:mm:ss")))
                     ;
 
                 c.CreateMap<ProductionViewModel, ProductionDTO>()
@@ -313,7 +313,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                                 // first to get the id, then written again with the name. Each
                                 // generated name costs two writes.
                                 dto.id = CreateProduction(dto);
-                                dto.order_name = "Order_" + dto.id + "_" + dto.create_date.ToString("yyyy-dd-MM_HH-mm-ss");
+                                dto.order_name = "Order_" + dto.id + "_" + dto.create_date.ToString("yyyy-MM-dd_HH-mm-ss");
                                 UpdateProduction(dto);
                                 res = RedirectToAction("Index");
                             }
@@ -622,7 +622,7 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
                 // Reloaded after the start request so the reply reflects the state the start
                 // produced.
                 var production = GetProductionByID(id);
-                var data = new[] { ProductionStatus.Description(production.status), production.status.ToString(), ProductionStatus.Color(production.status), production.progress.ToString(), production.id.ToString(), production.batch_serial };
+                var data = new[] { ProductionStatus.Description(production.status), production.status.ToString(), ProductionStatus.Color(production.status), production.progress.ToString(), production.batch_serial, production.id.ToString() };
                 res = Json(new { result = packingResponse.Result, description = packingResponse.Description, data = data }, JsonRequestBehavior.AllowGet);
             }
             else

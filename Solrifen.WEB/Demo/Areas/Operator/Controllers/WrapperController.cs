@@ -413,11 +413,14 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 				if (wrapperDto != null)
 				{
 					var batchDto = GetProductionByID(wrapperDto.production_id);
-					// The production's wrapper_ok counter is lowered for the deleted wrapper and
-					// clamped at zero.
-					batchDto.wrapper_ok = batchDto.wrapper_ok - 1;
-					if (batchDto.wrapper_ok < 0)
-						batchDto.wrapper_ok = 0;
+					// The production's wrapper_ok counter, while the order is there, is lowered for
+					// the deleted wrapper and clamped at zero.
+					if (batchDto != null)
+					{
+						batchDto.wrapper_ok = batchDto.wrapper_ok - 1;
+						if (batchDto.wrapper_ok < 0)
+							batchDto.wrapper_ok = 0;
+					}
 
 					DeleteWrapper(id);
 
