@@ -3,6 +3,8 @@ using Solrifen.Protocol.Response;
 using System;
 using System.Configuration;
 using System.Net.Sockets;
+using System.Xml;
+using System.Xml.Linq;
 
 namespace Solrifen.WEB.Demo.Services
 {
@@ -54,8 +56,7 @@ namespace Solrifen.WEB.Demo.Services
 
                 }
 
-                // A single Read fills at most this 5 MB buffer; a longer reply, or one split
-                // across TCP segments, is cut at what the first read returned.
+                // A reply longer than this 5 MB buffer is cut.
                 Byte[] data2 = new Byte[5242880];
 
                 int dataLen = 0;
@@ -64,8 +65,14 @@ namespace Solrifen.WEB.Demo.Services
 
                 try
                 {
-                    // Keep this read synchronous.
-                    dataLen = stream.Read(data2, 0, data2.Length);   //Don't moved it to Async method
+                    // Keep this read synchronous. A reply that comes in several TCP segments is
+                    // read on until it is a whole XML document or the service closes the connection.
+                    int read;
+                    do
+                    {
+                        read = stream.Read(data2, dataLen, data2.Length - dataLen);   //Don't moved it to Async method
+                        dataLen += read;
+                    } while (read > 0 && !IsComplete(encoding.GetString(data2, 0, dataLen)));
                 }
                 catch
                 {
@@ -82,6 +89,19 @@ namespace Solrifen.WEB.Demo.Services
             }
 
             return response;
+        }
+
+        private static bool IsComplete(string xml)
+        {
+            try
+            {
+                XDocument.Parse(xml);
+                return true;
+            }
+            catch (XmlException)
+            {
+                return false;
+            }
         }
     }
 }
