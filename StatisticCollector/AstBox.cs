@@ -15,8 +15,8 @@ namespace StatisticCollector
     abstract class AstBox : ICollectible
     {
         /// <summary>
-        /// Shared by every node and every export: stBatch.ToXls resets it to zero when done, so two
-        /// exports running at once would write into each other's rows.
+        /// Shared by every node and every export: stBatch.ToXls resets it to zero when done, and
+        /// StatisticCollector writes one export at a time.
         /// </summary>
         protected static int _xlRow = 0;
 
@@ -204,8 +204,8 @@ namespace StatisticCollector
         }
 
         /// <summary>
-        /// Static, so it is filled once per process and reused by later exports; ToCsv and ToXls
-        /// only refill it when it is empty.
+        /// Static and shared by every node: stBatch fills it afresh at the start of each export, and
+        /// StatisticCollector writes one export at a time.
         /// </summary>
         protected static List<string> _attributes = new List<string>();
     }

@@ -49,6 +49,8 @@ namespace StatisticCollector
             get { return new EFUnitOfWork(Database); }
         }
 
+        private static readonly object exportLock = new object();
+
         /// <summary>
         /// Lazy gives one thread-safe instance; the services are shared by every caller.
         /// </summary>
@@ -123,7 +125,11 @@ namespace StatisticCollector
         public byte[] CollectToCsv(BatchDTO inputBatch)
         {
             stBatch customBatch = CollectBatch(inputBatch);
-            string text = customBatch.ToCsv();
+            string text;
+            // The columns and the row counter are static in AstBox, so one export is written at a
+            // time.
+            lock (exportLock)
+                text = customBatch.ToCsv();
             // Windows-1251 so spreadsheet programs with a Cyrillic locale read the Russian
             // headers.
             return Encoding.GetEncoding("Windows-1251").GetBytes(text);
@@ -137,7 +143,8 @@ namespace StatisticCollector
             using (ExcelPackage pck = new ExcelPackage(new FileInfo("ExcelData.xlsx")))
             {
                 ExcelWorksheet worksheet = pck.Workbook.Worksheets.Add("test");
-                customBatch.ToXls(worksheet);
+                lock (exportLock)
+                    customBatch.ToXls(worksheet);
                 // Dimension is never null here, since stBatch.ToXls always writes its header row.
                 worksheet.Cells[worksheet.Dimension.Address].AutoFitColumns();
                 return pck.GetAsByteArray();

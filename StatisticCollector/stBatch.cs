@@ -55,10 +55,10 @@ namespace StatisticCollector
         /// </summary>
         public override string ToCsv()
         {
-            if (_attributes.Count == 0)
-            {
-                CollectAttributes();
-            }
+            // Each export collects its own columns, so a batch with other kinds of packages
+            // than the last one exported gets their columns too.
+            _attributes.Clear();
+            CollectAttributes();
             StringBuilder ret = new StringBuilder();
             ret.Append(commas);
             foreach (PropertyInfo pi in GetType().GetProperties())
@@ -126,10 +126,10 @@ namespace StatisticCollector
         /// </summary>
         public override void ToXls(ExcelWorksheet worksheet)
         {
-            if (_attributes.Count == 0)
-            {
-                CollectAttributes();
-            }
+            // Each export collects its own columns, so a batch with other kinds of packages
+            // than the last one exported gets their columns too.
+            _attributes.Clear();
+            CollectAttributes();
             int rui = 0;
             foreach (PropertyInfo pi in GetType().GetProperties())
             {

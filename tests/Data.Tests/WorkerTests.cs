@@ -73,9 +73,15 @@ namespace Data.Tests
         [Fact]
         public void StatisticCollectorExportsBatchAndEvents()
         {
+            // A batch of one loose pack is exported first: the next batch's pallets and cases still get their capacity column.
+            int loose = NewBatch("SL");
+            using (var s = new SnService(Uow()))
+                s.Create(new SnDTO { serial = "SL-S1", batch_id = loose, date = DateTime.Now });
+            Collector.Instance.CollectToCsv((BatchDTO)new BatchService(Uow()).Get(loose));
             var batch = Packages("SC").batch;
             var serials = new[] { "SC-P", "SC-C1", "SC-C2", "SC-W1", "SC-W2", "SC-S1" };
             var csv = Encoding.GetEncoding("Windows-1251").GetString(Collector.Instance.CollectToCsv(batch));
+            Assert.Contains("Вместимость", csv);
             Assert.All(serials, x => Assert.Contains(x, csv));
             Assert.All(serials, x => Assert.Contains(x, Cells(Collector.Instance.CollectToXlsx(batch))));
 
