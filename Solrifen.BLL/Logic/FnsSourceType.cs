@@ -66,6 +66,9 @@ namespace Solrifen.BLL.Logic {
                 case eType.Return:
                     s = "Возврат от получателя";
                     break;
+                case eType.Destruction:
+                    s = "Фактическое уничтожение";
+                    break;
             }
             return s;
         }

@@ -342,7 +342,7 @@ namespace Solrifen.DAL.Repositories
                     }
                 }
             }
-            else if (f.sort_by_user.HasValue)
+            else if (f.sort_by_user.HasValue && f.sort_by_user.Value)
             {
                 if (f.sort_by_user.Value)
                 {

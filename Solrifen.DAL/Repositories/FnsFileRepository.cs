@@ -224,9 +224,8 @@ namespace Solrifen.DAL.Repositories
                 }
             }
 
-            else if (f.sort_by_name.HasValue)
+            else if (f.sort_by_name.HasValue && f.sort_by_name.Value)
             {
-                // sort_by_name set to false leaves the query unsorted.
                 if (f.sort_by_name.Value)
                 {
                     if (f.direction == "asc")

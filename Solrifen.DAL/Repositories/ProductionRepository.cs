@@ -142,7 +142,7 @@ namespace Solrifen.DAL.Repositories
 
         /// <summary>
         /// Only the first non-empty criterion in this order is used: ids, order name, batch serial,
-        /// date, status, GTIN, product name, status list. A few branches add status, GTIN or
+        /// date, status, GTIN, product name, equipment, status list. A few branches add status, GTIN or
         /// product name inside their own query. All other fields are ignored, and the query passed
         /// in is replaced rather than narrowed. With no criteria the query comes back unchanged.
         /// </summary>
@@ -177,6 +177,10 @@ namespace Solrifen.DAL.Repositories
             {
                 query = this.FilterByProductName(f);
             }
+            else if (f.equipment_id.HasValue)
+            {
+                query = this.FilterByEquipment(f);
+            }
             else if (f.status_list != null &&
                     f.status_list.Count > 0)
             {
@@ -186,7 +190,7 @@ namespace Solrifen.DAL.Repositories
         }
 
         /// <summary>
-        /// Not called from ApplyFilter, so equipment_id has no effect on Find.
+        /// The equipment, with the status list when one is given.
         /// </summary>
         IQueryable<production> FilterByEquipment(ProductionFilter f)
         {

@@ -20,6 +20,12 @@ namespace Data.Tests
                 doc = s.Create(Doc("fd-3")).Value;
             Crud(u => new FnsFileService(u), new FnsFileDTO { fns_document_id = doc, file = "f1.xml", status = 1 }, new FnsFileDTO { fns_document_id = doc, file = "f2.xml", status = 2 },
                 new FnsFileFilterDTO { fns_document_id = doc, sort_by_status = true }, x => x.file, x => x.file = "f1x.xml");
+            using (var s = new FnsFileService(Uow()))
+            {
+                s.Create(new FnsFileDTO { fns_document_id = doc, file = "f3.xml", status = 2 });
+                Assert.Single(s.Find(new FnsFileFilterDTO { fns_document_id = doc, sort_by_name = false }, out var count, 1, 1));
+            }
+            Assert.Equal("Фактическое уничтожение", Solrifen.BLL.Logic.FnsSourceType.Description(10));
         }
 
         [Fact]

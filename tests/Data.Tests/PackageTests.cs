@@ -79,7 +79,7 @@ namespace Data.Tests
                 Assert.Equal(new[] { "ev-b2", "ev-a1", "ev-a0" }, s.Find(filter).Cast<EventDTO>().Select(x => x.description));
                 Assert.Equal("ev-a1", ((EventDTO)((IService)s).Find(filter, out var count, 1, 1).Single()).description);
                 Assert.Equal(3, count);
-                Assert.Single(((IService)s).Find(new EventFilterDTO { description = "ev-" }, out count, 1, 1));
+                Assert.Single(((IService)s).Find(new EventFilterDTO { description = "ev-", sort_by_user = false }, out count, 1, 1));
                 s.Delete(new EventFilterDTO { description = "ev-a" });
                 Assert.Equal("ev-b2", ((EventDTO)s.Find(filter).Single()).description);
             }

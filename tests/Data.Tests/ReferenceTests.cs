@@ -65,6 +65,7 @@ namespace Data.Tests
                 var order = (ProductionDTO)s.Get(id);
                 Assert.Equal("B-100", order.batch_serial);
                 Assert.Equal(id, order.batch_id);
+                Assert.Empty(s.Find(new ProductionFilterDTO { equipment_id = 0 }));
             }
             using (var s = new BatchService(Uow()))
             {
