@@ -53,6 +53,9 @@ namespace Solrifen.Fns.Protocol.Request
                 case "registration/user_nonresident":
                     result = JsonConvert.DeserializeObject<FnsRegistrationUserNonResidentRequest>(json);
                     break;
+                case "registration/accounting_system":
+                    result = JsonConvert.DeserializeObject<FnsRegistrationSystemRequest>(json);
+                    break;
                
                 case "documents/send":
                     result = JsonConvert.DeserializeObject<FnsSendDocumentRequest>(json);
@@ -65,6 +68,9 @@ namespace Solrifen.Fns.Protocol.Request
                     break;
                 case "rights/about":
                     result = JsonConvert.DeserializeObject<FnsRightsAboutRequest>(json);
+                    break;
+                case "rights/list":
+                    result = JsonConvert.DeserializeObject<FnsRightsListRequest>(json);
                     break;
                 // Matches "rights/" followed by a group id alone, which the body does not carry.
                 case string groupUrl when groupUrl.StartsWith("rights/", StringComparison.Ordinal) && groupUrl.IndexOf('/', 7) < 0 && groupUrl != "rights/list":

@@ -61,12 +61,11 @@ namespace Solrifen.Protocol.Response
         {
             try
             {
+                AggregationLevels = new List<Logic.Statistics.AggregationLevel>();
                 Result = Convert.ToBoolean(xml.Descendants("return-value").First().Value);
-                // When the result is false the list is never created and stays null, so ToString
-                // would throw.
+                // When the result is false the list stays empty.
                 if (Result)
                 {
-                    AggregationLevels = new List<Logic.Statistics.AggregationLevel>();
                     // Document-wide search; nested aggregation-level elements would be read as
                     // extra levels.
                     foreach (XElement e in xml.Descendants("aggregation-level").ToList())

@@ -69,6 +69,8 @@ public class FnsProtocolTests
             new FnsRightsCreateGroupRequest { group_name = "ops", rights = new List<string> { "READ", "WRITE" } },
             new FnsRightsUpdateRequest { group_id = "g7", group_change = new FnsGroupInfo { group_name = "ops2", rights = { "READ" } } },
             new FnsTokenNonResidentRequest { code = "c1", password = "p1" },
+            new FnsRegistrationSystemRequest { sys_id = "s1", name = "AS" },
+            new FnsRightsListRequest { group_filter = new FnsGroupInfo { group_name = "ops" }, start_from = 10, count = 5 },
         };
         foreach (var request in requests)
         {

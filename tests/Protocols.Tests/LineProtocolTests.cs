@@ -27,6 +27,7 @@ public class LineProtocolTests
         new GetOrdersResponse("r5") { Result = true, Orders = { new ErpOrder(new DateTime(2026, 1, 2), "WC1", "04600000000001", 100, "796", new DateTime(2028, 1, 1), "Анальгин", 24) } },
         new StartProductionResponse("r6") { Result = true, Description = "started" },
         new FnsGetRightsResponse("r7") { Result = true, Rights = { new RightInfo { Right = "R1", Description = "read" } } },
+        new GetSerialNumbersStatisticsResponse("r8") { Result = false },
     }.Select(r => new object[] { r });
 
     [Theory, MemberData(nameof(Requests))]
