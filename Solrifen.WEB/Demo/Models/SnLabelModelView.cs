@@ -15,6 +15,7 @@ namespace Solrifen.WEB.Demo.Models
         public string product_gtin { get; set; }
         public string product_tnved { get; set; }
         public int product_shelf_life { get; set; }
+        public DateTime date { get; set; }
         public string image { get; set; }
 
         /// <summary>
@@ -22,10 +23,9 @@ namespace Solrifen.WEB.Demo.Models
         /// </summary>
         public override string ToString()
         {
-            // Expiry is counted from the moment of formatting, not from the production date, so
-            // reprinting the same label on another day gives another date. A shelf life of 30 on
-            // the 1st gives the 31st.
-            DateTime expiry_date = DateTime.Now;
+            // Expiry is counted from the pack's date, so a reprint on another day gives the same
+            // date. A shelf life of 30 on the 1st gives the 31st.
+            DateTime expiry_date = date;
             expiry_date = expiry_date.AddDays(product_shelf_life);
             string expiry = expiry_date.ToString("yyMMdd");
             StringBuilder dmText = new StringBuilder();
