@@ -142,8 +142,8 @@ namespace Solrifen.DAL.Repositories
 
         /// <summary>
         /// Only the first non-empty criterion in this order is used: ids, order name, batch serial,
-        /// date, status, GTIN, product name, equipment, status list. A few branches add status, GTIN or
-        /// product name inside their own query. All other fields are ignored, and the query passed
+        /// date, status, GTIN, product name, equipment, status list. A few branches add status,
+        /// GTIN or product name inside their own query. All other fields are ignored, and the query passed
         /// in is replaced rather than narrowed. With no criteria the query comes back unchanged.
         /// </summary>
         IQueryable<production> ApplyFilter(IQueryable<production> query, ProductionFilter f)

@@ -73,7 +73,7 @@ namespace Solrifen.Fns.Protocol.Request
                     result = JsonConvert.DeserializeObject<FnsRightsListRequest>(json);
                     break;
                 // Matches "rights/" followed by a group id alone, which the body does not carry.
-                case string groupUrl when groupUrl.StartsWith("rights/", StringComparison.Ordinal) && groupUrl.IndexOf('/', 7) < 0 && groupUrl != "rights/list":
+                case string groupUrl when groupUrl.StartsWith("rights/", StringComparison.Ordinal) && groupUrl.IndexOf('/', 7) < 0:
                     var update = JsonConvert.DeserializeObject<FnsRightsUpdateRequest>(json);
                     update.group_id = groupUrl.Substring(7);
                     result = update;

@@ -945,8 +945,8 @@ namespace Solrifen.WEB.Demo.Areas.Operator.Controllers
 
         /// <summary>
         /// Before the case is deleted, its order's case_ok count, while the order is there, goes
-        /// down by one and is kept at 0 or above. The default reply is the failure message, which is used when there is no id or
-        /// no case.
+        /// down by one and is kept at 0 or above. The default reply is the failure message, which
+        /// is used when there is no id or no case.
         /// </summary>
         public ActionResult DeleteAjax(int? id)
         {
